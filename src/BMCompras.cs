@@ -41,7 +41,7 @@ namespace Evlatia.DataLibrary
             String telefonos,
             String emails,
             String contacto,
-            Status status = Status.Alta,
+            Status status = Status.Activo,
             UInt32 pagina = 0,
             UInt32 registros = 0)
         {

@@ -2,9 +2,9 @@ using Evlatia.DataLibrary.Data;
 using Evlatia.Entities;
 using System;
 using System.Data.Common;
-using Telnotra.Data.Wrappers;
+using Zeion.Data.Wrappers;
 using Evlatia.DataLibrary.Configuration;
-using Telnotra.Exceptions;
+using Zeion.Exceptions;
 using Evlatia.DataLibrary.Properties;
 
 namespace Evlatia.DataLibrary
@@ -253,9 +253,9 @@ namespace Evlatia.DataLibrary
             // Cancelled and applied requests are rejected before any transaction opens, so nothing
             // is written for them.
             if (registro.Status == SolicitudNCStatus.Cancelada)
-                throw new TelnotraException(Resources.SolicitudNCCanceladaNoEdicion);
+                throw new ZeionException(Resources.SolicitudNCCanceladaNoEdicion);
             if (registro.Status == SolicitudNCStatus.Aplicada)
-                throw new TelnotraException(Resources.SolicitudNCAplicadaNoEdicion);
+                throw new ZeionException(Resources.SolicitudNCAplicadaNoEdicion);
             // Variable que informará el éxito en la operación.
             bool exito = false;
             // Abrir transacción de actualización.
@@ -659,7 +659,7 @@ namespace Evlatia.DataLibrary
                     // An empty result from applying the payment is treated as a failure and aborts
                     // the whole operation.
                     if (!(pagos.Count > 0))
-                        throw new TelnotraException("Los registros de pagos a proveedor no pudieron ser marcados como pagados.");
+                        throw new ZeionException("Los registros de pagos a proveedor no pudieron ser marcados como pagados.");
 
                     // Procesar la snc con el comprobante indicado, o sin comprobante si no existe.
                     if (comprobante != null)
@@ -667,12 +667,12 @@ namespace Evlatia.DataLibrary
                         // The processing call receives the comprobante id, or 0 when the request
                         // has no comprobante.
                         if (!DAComprobanteProveedor.ProcesarSolicitudNC(registro.Id, comprobante.Id, SaldoADescontarSol, SoportedeCFDI, id, conn, trns))
-                            throw new TelnotraException(Resources.SolicitudNCNoComprobanteNoProcesar);
+                            throw new ZeionException(Resources.SolicitudNCNoComprobanteNoProcesar);
                     }
                     else
                     {
                         if (!DAComprobanteProveedor.ProcesarSolicitudNC(registro.Id, 0, SaldoADescontarSol, SoportedeCFDI, id, conn, trns))
-                            throw new TelnotraException(Resources.SolicitudNCNoComprobanteNoProcesar);
+                            throw new ZeionException(Resources.SolicitudNCNoComprobanteNoProcesar);
                     }
                 }
 
@@ -708,7 +708,7 @@ namespace Evlatia.DataLibrary
             // Unlike GuardarSolicitudNotaCredito, this method blocks only cancelled requests. An
             // applied request can still be saved here.
             if (registro.Status == SolicitudNCStatus.Cancelada)
-                throw new TelnotraException(Resources.SolicitudNCCanceladaNoEdicion);
+                throw new ZeionException(Resources.SolicitudNCCanceladaNoEdicion);
             // Variable que informará el éxito en la operación.
             bool exito = false;
             // Abrir transacción de actualización.
@@ -857,7 +857,7 @@ namespace Evlatia.DataLibrary
                 registro.ModificadoPor = id;
                 // Guardar el detalle de la snc.
                 if (!DAComprobanteProveedor.GuardarSolicitudNCDetalle(registro, trans.Connection, trans.Transaction))
-                    throw new TelnotraException(Resources.DetalleCompraNoGuardada);
+                    throw new ZeionException(Resources.DetalleCompraNoGuardada);
                 // Asociar el artículo seleccioando con el proveedor.
                 DAOrdenesCompra.AsociarArticuloConProveedor(solicitud.IdProveedor, registro.IdArticulo, trans.Connection, trans.Transaction);
                 // Confirmar transacción.
@@ -879,9 +879,9 @@ namespace Evlatia.DataLibrary
             SolicitudNotaCredito snc = DAComprobanteProveedor.ObtenerSolicitudNCPorId(id);
             // A missing request raises an error instead of returning false.
             if (snc == null)
-                throw new TelnotraException(Resources.SolicitudNCNoExiste);
+                throw new ZeionException(Resources.SolicitudNCNoExiste);
             if (snc.Status == SolicitudNCStatus.Aplicada)
-                throw new TelnotraException(Resources.SolicitudNCAplicadaNoEdicion);
+                throw new ZeionException(Resources.SolicitudNCAplicadaNoEdicion);
             // Cancelling an already cancelled request succeeds without writing anything, so
             // repeated calls are harmless.
             if (snc.Status == SolicitudNCStatus.Cancelada)

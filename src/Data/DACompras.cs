@@ -3,24 +3,15 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 
-using Telnotra.Data;
-using Telnotra.Data.Commands;
-using Telnotra.Data.Wrappers;
-using Telnotra.ComponentModel;
-using Telnotra.ComponentModel.Configuration;
-using Telnotra.ComponentModel.Compatibility;
-using Telnotra.ComponentModel.Construction;
-using Telnotra.Data.Connections;
-using Telnotra.Runtime;
-using Telnotra.Runtime.Constants;
+using Zeion.Data;
+using Zeion.Data.Commands;
+using Zeion.Data.Wrappers;
 
 
 using Evlatia.Entities;
 
-using Evlatia.DataLibrary.Common;
 
 using DAGlobal = Evlatia.DataLibrary.Configuration.Globales;
-using Telnotra.Data.Listing;
 
 namespace Evlatia.DataLibrary.Data
 {
@@ -168,7 +159,7 @@ namespace Evlatia.DataLibrary.Data
             DateTime fechaFacturaFinal,
             DateTime fechaEntregaInicial,
             DateTime fechaEntregaFinal,
-            StatusProcesado status = StatusProcesado.POR_PROCESAR,
+            StatusProcesado status = StatusProcesado.Alta,
             UInt32 pagina = 0,
             UInt32 registros = 0,
             DbConnection conexion = null)
@@ -218,7 +209,7 @@ namespace Evlatia.DataLibrary.Data
             DateTime fechaFacturaFinal,
             DateTime fechaEntregaInicial,
             DateTime fechaEntregaFinal,
-            StatusProcesado status = StatusProcesado.POR_PROCESAR,
+            StatusProcesado status = StatusProcesado.Alta,
             UInt32 pagina = 0,
             UInt32 registros = 0,
             DbConnection conexion = null)
@@ -266,7 +257,7 @@ namespace Evlatia.DataLibrary.Data
             DateTime fechaFacturaFinal,
             DateTime fechaEntregaInicial,
             DateTime fechaEntregaFinal,
-            StatusPagoProveedor statusPago = StatusPagoProveedor.AUTORIZADO,
+            StatusPagoProveedor statusPago = StatusPagoProveedor.Autorizado,
             UInt32 pagina = 0,
             UInt32 registros = 0,
             DbConnection conexion = null)
@@ -308,7 +299,7 @@ namespace Evlatia.DataLibrary.Data
             DateTime fechaFacturaFinal,
             DateTime fechaEntregaInicial,
             DateTime fechaEntregaFinal,
-            StatusPagoProveedor statusPago = StatusPagoProveedor.AUTORIZADO,
+            StatusPagoProveedor statusPago = StatusPagoProveedor.Autorizado,
             UInt32 pagina = 0,
             UInt32 registros = 0,
             DbConnection conexion = null)
@@ -795,7 +786,7 @@ namespace Evlatia.DataLibrary.Data
                     return new PagosProveedor(reader);
         }
 
-        public static PagosProveedor ObtenerPagosProveedorPorCompra(UInt32 idCompra, StatusPagoProveedor status = StatusPagoProveedor.TODO, DbConnection conexion = null)
+        public static PagosProveedor ObtenerPagosProveedorPorCompra(UInt32 idCompra, StatusPagoProveedor status = StatusPagoProveedor.Desconocido, DbConnection conexion = null)
         {
             Command c = CommandsHelper.GetCommand("PagosProveedor.ObtenerPorCompra");
             c["P_IdCompra"] = idCompra;
@@ -809,7 +800,7 @@ namespace Evlatia.DataLibrary.Data
         /// <summary>
         /// The id passed in is sent in the P_IdCompra parameter.
         /// </summary>
-        public static PagosProveedor ObtenerPagosProveedorPorvariasCompra(UInt32 idsolicitudNc , StatusPagoProveedor status = StatusPagoProveedor.TODO, DbConnection conexion = null)
+        public static PagosProveedor ObtenerPagosProveedorPorvariasCompra(UInt32 idsolicitudNc , StatusPagoProveedor status = StatusPagoProveedor.Desconocido, DbConnection conexion = null)
         {
             Command c = CommandsHelper.GetCommand("PagosProveedor.ObtenerPorvariasCompra");
             c["P_IdCompra"] = idsolicitudNc;
@@ -1133,7 +1124,7 @@ namespace Evlatia.DataLibrary.Data
         /// Only the date range and status are sent. cuenta and folio are not used. Returns the
         /// first row only, or null.
         /// </summary>
-        public static ChequeProveedorPresentt ObtenerChequeProveedorPorIdPagoprov(DateTime FechaIni, DateTime FechaFin, String cuenta, String folio, StatusPagoProveedor statusPago = StatusPagoProveedor.AUTORIZADO, DbConnection conexion = null)
+        public static ChequeProveedorPresentt ObtenerChequeProveedorPorIdPagoprov(DateTime FechaIni, DateTime FechaFin, String cuenta, String folio, StatusPagoProveedor statusPago = StatusPagoProveedor.Autorizado, DbConnection conexion = null)
         {
             Command c = CommandsHelper.GetCommand("ChequesProveedor.ObtenerPorIdPagoProve");
             c["P_FechaIni"] = FechaIni;
@@ -1157,7 +1148,7 @@ namespace Evlatia.DataLibrary.Data
         /// Filters by date, account, folio and status, and returns the first row only, or null when
         /// nothing matches.
         /// </summary>
-        public static ChequeProveedorPresentt ObtenerChequeProveedorPorIdPago(DateTime fecha, String cuenta, String folio, StatusPagoProveedor statusPago = StatusPagoProveedor.AUTORIZADO, DbConnection conexion = null)
+        public static ChequeProveedorPresentt ObtenerChequeProveedorPorIdPago(DateTime fecha, String cuenta, String folio, StatusPagoProveedor statusPago = StatusPagoProveedor.Autorizado, DbConnection conexion = null)
         {
             Command c = CommandsHelper.GetCommand("ChequesProveedor.ObtenerPorIdPagoo");
             c["P_Fecha"] = fecha;

@@ -1,8 +1,6 @@
-using Zeion;
 using Zeion.Data;
 using Zeion.Data.Commands;
 using Zeion.Data.Wrappers;
-using Zeion.Entities;
 using Evlatia.DataLibrary.Configuration;
 using Evlatia.Entities;
 using System;

@@ -108,7 +108,7 @@ namespace Evlatia.DataLibrary.Data
         /// <param name="registros">Número máximo de registros por página.</param>
         /// <param name="conexion">Conexión con la base de datos.</param>
         /// <returns>Las ordenes si se encontraron, o null de lo contrario.</returns>
-        public static OrdenesCompra ObtenerOrdenes(UInt32 folioInicial, UInt32 folioFinal, UInt32 idSucursal, UInt32 idProveedor, UInt32 idPolitica, DateTime fechaInicial, DateTime fechaFinal, String descripcion, decimal porcentajeImpuesto, TipoOrdenCompra tipo, DateTime fechaEntregaInicial, DateTime fechaEntregaFinal, StatusOrdenCompra status = StatusOrdenCompra.Normal, UInt32 pagina = 0, UInt32 registros = 0, DbConnection conexion = null)
+        public static OrdenesCompra ObtenerOrdenes(UInt32 folioInicial, UInt32 folioFinal, UInt32 idSucursal, UInt32 idProveedor, UInt32 idPolitica, DateTime fechaInicial, DateTime fechaFinal, String descripcion, decimal porcentajeImpuesto, TipoOrdenCompra tipo, DateTime fechaEntregaInicial, DateTime fechaEntregaFinal, StatusOrdenCompra status = StatusOrdenCompra.Alta, UInt32 pagina = 0, UInt32 registros = 0, DbConnection conexion = null)
         {
             Command comando = CommandsHelper.GetCommand("OrdenesCompra.Obtener");
 
@@ -465,7 +465,7 @@ namespace Evlatia.DataLibrary.Data
         /// <param name="registros">Número máximo de registros por página.</param>
         /// <param name="conexion">Conexión con la base de datos.</param>
         /// <returns>Los registros si se encontraron, o null de lo contrario.</returns>
-        public static DetallesOrdenCompra ObtenerDetalles(UInt32 idSucursal, UInt32 idProveedor, UInt32 idPolitica, DateTime fechaInicial, DateTime fechaFinal, String descripcion, decimal porcentajeImpuesto, TipoOrdenCompra tipo, DateTime fechaEntregaInicial, DateTime fechaEntregaFinal, StatusOrdenCompra status = StatusOrdenCompra.Normal, UInt32 pagina = 0, UInt32 registros = 0, DbConnection conexion = null)
+        public static DetallesOrdenCompra ObtenerDetalles(UInt32 idSucursal, UInt32 idProveedor, UInt32 idPolitica, DateTime fechaInicial, DateTime fechaFinal, String descripcion, decimal porcentajeImpuesto, TipoOrdenCompra tipo, DateTime fechaEntregaInicial, DateTime fechaEntregaFinal, StatusOrdenCompra status = StatusOrdenCompra.Alta, UInt32 pagina = 0, UInt32 registros = 0, DbConnection conexion = null)
         {
             // Runs the same order search command as ObtenerOrdenes, but without folio filters, and
             // reads the rows into DetallesOrdenCompra.
