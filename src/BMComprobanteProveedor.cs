@@ -134,11 +134,12 @@ namespace Evlatia.DataLibrary
             comprobante.ModificadoPor = Privilegios.ValidarPermiso(Privilegios.PERMISO_GENERAR_COMPRA, null);
 
             // A comprobante with no taxes and no concepts is a single row, so it is saved without
-            // opening a transaction. Anything with child rows takes the transactional path below.
+            // opening a transaction of its own (it joins the caller's, when given). Anything with
+            // child rows takes the transactional path below.
             if (comprobante.Impuestos == null && (comprobante.Conceptos == null || comprobante.Conceptos.Count < 1))
             {
                 // Guardar comprobante sin transaccion;
-                return DAComprobanteProveedor.GuardarComprobanteProveedor(comprobante);
+                return DAComprobanteProveedor.GuardarComprobanteProveedor(comprobante, null, transaccion);
             }
             else
             {
@@ -147,13 +148,15 @@ namespace Evlatia.DataLibrary
                 {
                     // Respaldar datos.
                     ComprobanteProveedorImpuesto impuestos = comprobante.Impuestos;
-                    // Both child collections are captured before the parent save. The loops below
-                    // then work on the lists held before that call, whatever the save leaves in
-                    // the properties.
+                    // Both child collections are captured before the parent save, which reloads
+                    // them from the database, and are restored after it.
                     ComprobanteProveedorConceptos conceptos = comprobante.Conceptos;
                     // Guardar registro de comprobante.
                     if (!DAComprobanteProveedor.GuardarComprobanteProveedor(comprobante, trans.Connection, trans.Transaction))
                         return false;
+                    // Restaurar datos respaldados.
+                    comprobante.Impuestos = impuestos;
+                    comprobante.Conceptos = conceptos;
                     // Guardar registro de impuestos.
                     if (impuestos != null)
                     {
