@@ -173,6 +173,9 @@ namespace Evlatia.DataLibrary.Tests
             dos.IdSucursal = 4; dos.IdPolitica = 5; dos.PorcentajeImpuesto = 0.08m;
             dos.Fecha = new DateTime(2026, 4, 1, 15, 30, 0); dos.FechaFactura = new DateTime(2026, 4, 2);
             Compra tres = Nueva(d + "-3");
+            OrdenCompra orden = new OrdenCompra { IdProveedor = uno.IdProveedor, Fecha = uno.Fecha, Descripcion = d, FechaEntrega = new DateTime(2026, 3, 9, 18, 0, 0) };
+            Assert.True(BMCompras.GuardarOrden(orden));
+            uno.IdOrden = orden.Id;
             foreach (Compra c in new[] { uno, dos, tres })
                 Assert.True(BMCompras.GuardarCompra(c));
             BMCompras.CancelarCompra(tres.Id);
@@ -185,6 +188,8 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal(new[] { dos.Id }, ids(BMCompras.ObtenerCompras(0, 0, 0, 0, new DateTime(2026, 4, 1), new DateTime(2026, 4, 1), d, null, 0, M, M, M, M)));
             Assert.Equal(new[] { dos.Id }, ids(BMCompras.ObtenerCompras(0, 0, 0, 0, M, M, d, null, 0, new DateTime(2026, 4, 2), new DateTime(2026, 4, 30), M, M)));
             Assert.Equal(new[] { uno.Id }, ids(BMCompras.ObtenerCompras(0, 0, 0, 0, M, M, null, uno.Factura, 0, M, M, M, M)));
+            Assert.Equal(new[] { uno.Id }, ids(BMCompras.ObtenerCompras(orden.Id, 0, 0, 0, M, M, null, null, 0, M, M, M, M)));
+            Assert.Equal(new[] { uno.Id }, ids(BMCompras.ObtenerCompras(0, 0, 0, 0, M, M, d, null, 0, M, M, new DateTime(2026, 3, 9), new DateTime(2026, 3, 9))));
             Assert.Equal(new[] { dos.Id }, ids(BMCompras.ObtenerCompras(0, 0, 0, 0, M, M, d, null, 0, M, M, M, M, StatusProcesado.Alta, 2, 1)));
 
             Assert.Equal(new[] { dos.Id }, ids(BMCompras.RecuperarCompras(dos.Id, tres.Id, 0, 0, 0, 0, M, M, d, null, 0, M, M, M, M)));
@@ -235,27 +240,37 @@ namespace Evlatia.DataLibrary.Tests
         }
 
         [Fact]
-        public void CambioDeCostoPideElPermisoSalvoLaOrden()
+        public void CambioDeCostoPideElPermisoSalvoCercaDeLaOrden()
         {
             UInt32 articulo = IdNuevo();
             Compra previa = Nueva(Unico("Previa"), Linea(articulo, 1, 10m));
             Assert.True(BMCompras.GuardarCompra(previa));
-            Compra compra = Nueva(Unico("Costo"));
-            Assert.True(BMCompras.GuardarCompra(compra));
+            OrdenCompra orden = new OrdenCompra { IdProveedor = previa.IdProveedor, Fecha = previa.Fecha, Descripcion = Unico("Orden"), PorcentajeImpuesto = 0.16m, Detalles = new DetallesOrdenCompra { new DetalleOrdenCompra { IdArticulo = articulo, Cantidad = 1, Unitario = 12.005m } } };
+            Assert.True(BMCompras.GuardarOrden(orden));
+            Compra sinOrden = Nueva(Unico("Costo"));
+            Compra conOrden = Nueva(Unico("Costo"));
+            conOrden.IdOrden = orden.Id;
+            Assert.True(BMCompras.GuardarCompra(sinOrden));
+            Assert.True(BMCompras.GuardarCompra(conOrden));
 
             BMPersonal.AbrirSesion(Empleado, Privilegios.PERMISO_GENERAR_COMPRA);
             try
             {
-                Assert.Throws<ZeionException>(() => BMCompras.GuardarDetalleCompra(compra, Linea(articulo, 1, 12m)));
-                Assert.Null(BMCompras.ObtenerDetalleCompraPorArticulo(compra.Id, articulo));
-                Assert.True(BMCompras.GuardarDetalleCompra(compra, Linea(articulo, 1, 10m)));
+                Assert.Throws<ZeionException>(() => BMCompras.GuardarDetalleCompra(sinOrden, Linea(articulo, 1, 12m)));
+                Assert.Throws<ZeionException>(() => BMCompras.GuardarDetalleCompra(conOrden, Linea(articulo, 1, 12.02m)));
+                Assert.Null(BMCompras.ObtenerDetalleCompraPorArticulo(sinOrden.Id, articulo));
+                Assert.Null(BMCompras.ObtenerDetalleCompraPorArticulo(conOrden.Id, articulo));
+                // Within 0.01 of the order's unit cost (12.005) needs no permission.
+                Assert.True(BMCompras.GuardarDetalleCompra(conOrden, Linea(articulo, 1, 12m)));
+                // The last cost is now 12, so 12 needs no permission either.
+                Assert.True(BMCompras.GuardarDetalleCompra(sinOrden, Linea(articulo, 1, 12m)));
             }
             finally
             {
                 SesionCompleta();
             }
-            Assert.True(BMCompras.GuardarDetalleCompra(compra, Linea(articulo, 1, 12m)));
-            Assert.Equal(12m, BMCompras.ObtenerUltimoCostoCompra(articulo).Costo);
+            Assert.True(BMCompras.GuardarDetalleCompra(conOrden, Linea(articulo, 1, 15m)));
+            Assert.Equal(15m, BMCompras.ObtenerUltimoCostoCompra(articulo).Costo);
         }
 
         [Fact]
