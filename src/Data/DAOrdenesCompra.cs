@@ -467,9 +467,9 @@ namespace Evlatia.DataLibrary.Data
         /// <returns>Los registros si se encontraron, o null de lo contrario.</returns>
         public static DetallesOrdenCompra ObtenerDetalles(UInt32 idSucursal, UInt32 idProveedor, UInt32 idPolitica, DateTime fechaInicial, DateTime fechaFinal, String descripcion, decimal porcentajeImpuesto, TipoOrdenCompra tipo, DateTime fechaEntregaInicial, DateTime fechaEntregaFinal, StatusOrdenCompra status = StatusOrdenCompra.Alta, UInt32 pagina = 0, UInt32 registros = 0, DbConnection conexion = null)
         {
-            // Runs the same order search command as ObtenerOrdenes, but without folio filters, and
-            // reads the rows into DetallesOrdenCompra.
-            Command comando = CommandsHelper.GetCommand("OrdenesCompra.Obtener");
+            // Runs the line search with the order filters of ObtenerOrdenes (without folio filters),
+            // and reads the line rows into DetallesOrdenCompra.
+            Command comando = CommandsHelper.GetCommand("OrdenesCompraDeta.Obtener");
             
             comando["P_FechaInicial"] = fechaInicial;
             comando["P_FechaFinal"] = fechaFinal;
