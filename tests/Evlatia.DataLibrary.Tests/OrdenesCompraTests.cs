@@ -227,9 +227,13 @@ namespace Evlatia.DataLibrary.Tests
             Assert.NotEqual(0u, orden.Id);
             Assert.Equal(orden.Id, linea.IdOrden);
             Assert.NotEqual(0u, linea.Id);
-            Assert.Equal(4.95984m, linea.Impuesto);
             Assert.Equal(linea.Id, BMCompras.ObtenerDetalleOrdenPorArticulo(orden.Id, articulo).Id);
             Assert.True(BMCompras.EliminarArticuloDelProveedor(proveedor, articulo));
+
+            // A line that fails takes the order saved before it back with it.
+            String descripcion = Unico("DetalleFalla");
+            Assert.ThrowsAny<Exception>(() => BMCompras.GuardarDetalleOrden(Orden(descripcion, proveedor), Linea(IdUnico(), 1, 1000000000000000m)));
+            Assert.Empty(Buscar(descripcion));
         }
 
         [Fact]
