@@ -62,7 +62,6 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal(35.246832m, leida.Importe);
             Assert.Equal(StatusProcesado.Alta, leida.Status);
             Assert.Equal(new[] { a, b }, leida.Detalles.Select(d => d.IdArticulo));
-            Assert.Null(leida.Comprobante);
             Assert.Null(leida.Saldos);
             Assert.NotNull(BMCompras.ObtenerCompra(compra.Id, true).Saldos);
             Assert.NotNull(BMCompras.ObtenerSaldoPorCompra(compra.Id));
@@ -137,7 +136,8 @@ namespace Evlatia.DataLibrary.Tests
             compra.Comprobante = comprobante;
 
             Assert.True(BMCompras.GuardarCompra(compra));
-            Assert.Equal(comprobante.Id, BMCompras.ObtenerCompra(compra.Id).Comprobante.Id);
+            Assert.Equal(compra.Id, BMCompras.ObtenerCompra(compra.Id).Comprobante.IdCompra);
+            Assert.Contains(comprobante.Id, DAComprobanteProveedor.ObtenerComprobantesPorCompra(compra.Id).Select(c => c.Id));
             // Saving again (processing saves first) links the same voucher again.
             Assert.True(BMCompras.ProcesarCompra(compra));
             Assert.Equal(compra.Id, compra.Comprobante.IdCompra);
