@@ -236,7 +236,7 @@ namespace Evlatia.DataLibrary.Tests
             Proveedor proveedor = new Proveedor { Nombre = rfc, RFC = rfc, Status = Status.Activo };
             Assert.True(BMCompras.GuardarProveedor(ref proveedor));
             ComprobanteProveedor libre = Guardado(Unico("a"), emisor: rfc);
-            ComprobanteProveedor asignado = Guardado(Unico("a"), idCompra: 7, emisor: rfc);
+            ComprobanteProveedor asignado = Guardado(Unico("a"), idCompra: 4000000007, emisor: rfc);
             ComprobanteProveedor nota = Guardado(Unico("a"), TipoComprobanteProveedor.Egreso, emisor: rfc);
             ComprobanteProveedor sinSaldo = Guardado(Unico("a"), TipoComprobanteProveedor.Egreso, emisor: rfc, total: 0m);
 
