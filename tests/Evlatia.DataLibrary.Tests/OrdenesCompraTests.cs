@@ -236,16 +236,39 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Empty(Buscar(descripcion));
         }
 
-        [Fact]
-        public void UltimosCostosUnaEntradaPorArticuloEnOrden()
+        static void Comprar(UInt32 articulo, DateTime fecha, Decimal unitario, Boolean cancelar = false)
         {
-            UInt32 a = IdUnico(), b = IdUnico();
+            Compra compra = DACompras.GuardarCompra(0, 0, 3, IdUnico(), 5, fecha, Unico("Costo"), "F-1", fecha, 0.16m, 0, 0, Empleado);
+            Assert.NotNull(DACompras.GuardarDetalle(0, compra.Id, articulo, 1, unitario, 0, unitario, Empleado));
+            if (cancelar)
+                Assert.True(DACompras.CancelarCompra(compra.Id, Empleado));
+        }
 
-            Assert.Null(BMCompras.ObtenerUltimoCostoCompra(a));
-            ArticulosCompra costos = BMCompras.ObtenerUltimosCostoCompra(new[] { b, a, b });
-            Assert.Equal(new[] { b, a, b }, costos.Select(c => c.IdArticulo));
-            Assert.All(costos, c => Assert.Equal(0m, c.Costo));
-            Assert.Empty(BMCompras.ObtenerUltimosCostoCompra(new UInt32[0]));
+        [Fact]
+        public void UltimoCostoDeLaCompraMasRecienteYPermisoDeCambioDeCosto()
+        {
+            UInt32 articulo = IdUnico(), nuevo = IdUnico();
+            Comprar(articulo, Dia.AddDays(1), 9.5m);
+            Comprar(articulo, Dia, 8m);
+            Comprar(articulo, Dia.AddDays(2), 20m, true);
+
+            Assert.Equal(9.5m, BMCompras.ObtenerUltimoCostoCompra(articulo).Costo);
+            // One entry per id asked, in order; an empty one where the article was never bought.
+            Assert.Null(BMCompras.ObtenerUltimoCostoCompra(nuevo));
+            ArticulosCompra costos = BMCompras.ObtenerUltimosCostoCompra(new[] { nuevo, articulo, nuevo });
+            Assert.Equal(new[] { nuevo, articulo, nuevo }, costos.Select(c => c.IdArticulo));
+            Assert.Equal(new[] { 0m, 9.5m, 0m }, costos.Select(c => c.Costo));
+
+            // Another cost than the last one needs the cost-change permission; a denied one saves nothing.
+            String descripcion = Unico("CambioCosto");
+            BMPersonal.AbrirSesion(Empleado, Privilegios.PERMISO_GENERAR_ORDEN_COMPRA);
+            ZeionException e = Assert.Throws<ZeionException>(() => BMCompras.GuardarDetalleOrden(Orden(descripcion, IdUnico()), Linea(articulo, 1, 10m)));
+            Assert.Equal(Properties.Resources.SinPermisoCambioCosto, e.Message);
+            Assert.Empty(Buscar(descripcion));
+            Assert.True(BMCompras.GuardarDetalleOrden(Orden(descripcion, IdUnico()), Linea(articulo, 1, 9.5m)));
+            SesionCompleta();
+            Assert.True(BMCompras.GuardarDetalleOrden(Orden(descripcion, IdUnico()), Linea(articulo, 1, 10m)));
+            Assert.Equal(2, Buscar(descripcion).Count);
         }
 
         [Fact]
