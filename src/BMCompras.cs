@@ -882,8 +882,8 @@ namespace Evlatia.DataLibrary
             {
                 Data.DACompras.aplicarprioridad(pago.IdProveedor,pago.prioridad);
             }
-            // Always returns false, even after every priority is applied.
-            return false;
+            // Every priority was applied (a failure throws).
+            return true;
         }
         
         #region Detalles

@@ -902,6 +902,7 @@ namespace Evlatia.DataLibrary.Data
             c["P_Importe"] = registro.Importe;
             c["P_IdMetodoPago"] = registro.IdMetodoPago;
             c["P_CveTipo"] = TipoPagoProveedorHelper.ToString(registro.Tipo);
+            c["P_CveStatus"] = StatusPagoProveedorHelper.ToString(registro.Status);
             c["P_IdUsuario"] = registro.ModificadoPor;
 
             using (AutoCommitTransactionWrapper cnn = new AutoCommitTransactionWrapper(DAGlobal.ConnectionString, conexion, transaccion))
