@@ -175,7 +175,7 @@ BEGIN
         SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'Un pago pagado o cancelado no se puede autorizar.';
     END IF;
     UPDATE PagosProveedor SET Status = 'AUTORIZADO', ImporteAutorizado = IFNULL(P_Importe, Importe),
-        FechaProgramada = IF(IFNULL(P_FechaProgramada, '1969-01-01') <= '1969-01-01', FechaProgramada, P_FechaProgramada),
+        FechaProgramada = IF(IFNULL(P_FechaProgramada, '1969-01-01') < '1969-01-02', FechaProgramada, P_FechaProgramada),
         ModificadoPor = IFNULL(P_IdUsuario, 0)
     WHERE Id = P_Id;
 END //
