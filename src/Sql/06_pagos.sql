@@ -328,7 +328,7 @@ END //
 -- with at least one payment of status P_CveStatus ('DESCONOCIDO': any payment). P_PorPago 0 applies
 -- the date range to the purchase's date, 1 to the scheduled date of those payments. The delivery dates
 -- are those of the purchase's order.
-CREATE PROCEDURE Compras_BuscarConPagos(
+CREATE PROCEDURE PagosProveedor_BuscarCompras(
     IN P_PorPago TINYINT, IN P_FolioInicial INT UNSIGNED, IN P_FolioFinal INT UNSIGNED, IN P_IdOrden INT UNSIGNED,
     IN P_FechaInicial DATETIME, IN P_FechaFinal DATETIME, IN P_Descripcion VARCHAR(500), IN P_IdProveedor INT UNSIGNED,
     IN P_IdPolitica INT UNSIGNED, IN P_Factura VARCHAR(100), IN P_FechaFacturaInicial DATETIME,
@@ -371,7 +371,7 @@ CREATE PROCEDURE Compras_ObtenerConPagosAutorizados(
     IN P_FechaEntregaInicial DATETIME, IN P_FechaEntregaFinal DATETIME, IN P_CveStatus VARCHAR(20),
     IN P_Pagina INT UNSIGNED, IN P_Registros INT UNSIGNED)
 BEGIN
-    CALL Compras_BuscarConPagos(0, P_FolioInicial, P_FolioFinal, P_IdOrden, P_FechaInicial, P_FechaFinal, P_Descripcion,
+    CALL PagosProveedor_BuscarCompras(0, P_FolioInicial, P_FolioFinal, P_IdOrden, P_FechaInicial, P_FechaFinal, P_Descripcion,
         P_IdProveedor, P_IdPolitica, P_Factura, P_FechaFacturaInicial, P_FechaFacturaFinal, P_FechaEntregaInicial,
         P_FechaEntregaFinal, P_CveStatus, P_Pagina, P_Registros);
 END //
@@ -384,7 +384,7 @@ CREATE PROCEDURE Compras_ObtenerConPagosAutorizadosTODOS(
     IN P_FechaEntregaInicial DATETIME, IN P_FechaEntregaFinal DATETIME, IN P_CveStatus VARCHAR(20),
     IN P_Pagina INT UNSIGNED, IN P_Registros INT UNSIGNED)
 BEGIN
-    CALL Compras_BuscarConPagos(1, P_FolioInicial, P_FolioFinal, P_IdOrden, P_FechaInicialTODOS, P_FechaFinalTODOS,
+    CALL PagosProveedor_BuscarCompras(1, P_FolioInicial, P_FolioFinal, P_IdOrden, P_FechaInicialTODOS, P_FechaFinalTODOS,
         P_Descripcion, P_IdProveedor, P_IdPolitica, P_Factura, P_FechaFacturaInicial, P_FechaFacturaFinal,
         P_FechaEntregaInicial, P_FechaEntregaFinal, P_CveStatus, P_Pagina, P_Registros);
 END //
