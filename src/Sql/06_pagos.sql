@@ -123,7 +123,7 @@ BEGIN
 END //
 
 -- A new payment without a status (or 'DESCONOCIDO') is scheduled ('PROGRAMADO'); a missing due date is
--- the scheduled date.
+-- the scheduled date; a payment saved as cancelled gets its cancellation date.
 CREATE PROCEDURE PagosProveedor_Guardar(
     INOUT P_Id INT UNSIGNED, IN P_IdCompra INT UNSIGNED, IN P_IdReferencia INT UNSIGNED, IN P_IdComprobante INT UNSIGNED,
     IN P_FechaProgramada DATETIME, IN P_Importe DECIMAL(18,6), IN P_IdMetodoPago INT UNSIGNED,
@@ -135,12 +135,12 @@ BEGIN
     END IF;
     IF IFNULL(P_Id, 0) = 0 THEN
         INSERT INTO PagosProveedor (IdCompra, IdReferencia, IdComprobante, FechaProgramada, Vencimiento, Importe,
-            IdMetodoPago, Observaciones, Tipo, Status, CreadoPor, ModificadoPor)
+            IdMetodoPago, Observaciones, Tipo, Status, FechaCancelacion, CreadoPor, ModificadoPor)
         VALUES (IFNULL(P_IdCompra, 0), IFNULL(P_IdReferencia, 0), IFNULL(P_IdComprobante, 0), P_FechaProgramada,
             IFNULL(P_Vencimiento, P_FechaProgramada), IFNULL(P_Importe, 0), IFNULL(P_IdMetodoPago, 0),
             IFNULL(P_Observaciones, ''), IFNULL(P_CveTipo, 'NINGUNO'),
             IF(IFNULL(P_CveStatus, 'DESCONOCIDO') = 'DESCONOCIDO', 'PROGRAMADO', P_CveStatus),
-            IFNULL(P_IdUsuario, 0), IFNULL(P_IdUsuario, 0));
+            IF(P_CveStatus = 'CANCELADO', NOW(), NULL), IFNULL(P_IdUsuario, 0), IFNULL(P_IdUsuario, 0));
         SET P_Id = LAST_INSERT_ID();
     ELSE
         UPDATE PagosProveedor SET IdCompra = IFNULL(P_IdCompra, IdCompra), IdReferencia = IFNULL(P_IdReferencia, 0),
@@ -148,6 +148,7 @@ BEGIN
             Vencimiento = IFNULL(P_Vencimiento, Vencimiento), Importe = IFNULL(P_Importe, Importe),
             IdMetodoPago = IFNULL(P_IdMetodoPago, IdMetodoPago), Observaciones = IFNULL(P_Observaciones, ''),
             Tipo = IFNULL(P_CveTipo, Tipo),
+            FechaCancelacion = IF(P_CveStatus = 'CANCELADO' AND Status <> 'CANCELADO', NOW(), FechaCancelacion),
             Status = IF(IFNULL(P_CveStatus, 'DESCONOCIDO') = 'DESCONOCIDO', Status, P_CveStatus),
             ModificadoPor = IFNULL(P_IdUsuario, 0)
         WHERE Id = P_Id;

@@ -152,6 +152,7 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal(new[] { programado.Id, autorizado.Id, cancelado.Id }, Ids(BMCompras.ObtenerPagosProveedorPorCompra(compra.Id)));
             Assert.Equal(new[] { autorizado.Id }, Ids(BMCompras.ObtenerPagosProveedorPorCompra(compra.Id, Autorizado)));
             Assert.Equal(new[] { programado.Id, autorizado.Id }, Ids(BMCompras.Obtenerfacturasapagarporproveedor(compra.IdProveedor)));
+            Assert.Equal(new[] { cancelado.Id }, Ids(BMCompras.ObtenerPagosProveedor(Nunca, Nunca, compra.Id, 0, Nunca, Nunca, DateTime.Today, 0, null, TipoPagoProveedor.Ninguno, StatusPagoProveedor.Desconocido)));
         }
 
         [Fact]
@@ -194,6 +195,11 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Throws<ZeionException>(() => BMCompras.AplicarPagoProveedor(abierto.Id, 1, 0, 100));
             Assert.Throws<ZeionException>(() => BMCompras.AplicarPagoProveedor(pago.Id, 1, 0, 40, new ChequeProveedor { IdBanco = 1 }));
             Assert.Throws<ZeionException>(() => BMCompras.AplicarPagoProveedor(999999999, 1, 0, 40));
+
+            // All in one transaction: a failure after the cheque was saved leaves no cheque behind.
+            ChequeProveedor cheque = new ChequeProveedor { IdBanco = 1, Folio = Unico("R") };
+            Assert.ThrowsAny<Exception>(() => BMCompras.AplicarPagoProveedor(pago.Id, 1, 0, 1e13m, cheque));
+            Assert.DoesNotContain(BMCompras.ObtenerChequesProveedor("List"), c => c.Folio == cheque.Folio);
             Assert.Equal((Programado, 100m), (Leer(pago.Id).Status, Leer(pago.Id).Importe));
             Assert.Equal(new[] { pago.Id, cancelado.Id }, Ids(BMCompras.ObtenerPagosProveedorPorCompra(compra.Id)));
         }
