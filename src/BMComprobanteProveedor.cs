@@ -302,8 +302,7 @@ namespace Evlatia.DataLibrary
                             // Configurar que se está modificando el registro.
                             factura.ModificadoPor = id;
                             // Borrar la factura a la que se aplicará la nota de crédito.
-                            if (borrarSolicitudNCfacturas(factura, registro.Id, trans.Connection, trans.Transaction))
-                                return false;
+                            borrarSolicitudNCfacturas(factura, registro.Id, trans.Connection, trans.Transaction);
                         }
                     }
                     // Proceder a guardar registros de facturas a las que se deberá aplicar la nota de crédito (si es que hay alguna).
@@ -752,8 +751,7 @@ namespace Evlatia.DataLibrary
                             // Configurar que se está modificando el registro.
                             factura.ModificadoPor = id;
                             // Borrar la factura a la que se aplicará la nota de crédito.
-                            if (borrarSolicitudNCfacturas(factura, registro.Id, trans.Connection, trans.Transaction))
-                                return false;
+                            borrarSolicitudNCfacturas(factura, registro.Id, trans.Connection, trans.Transaction);
                         }
                     }
                     // Proceder a guardar registros de facturas a las que se deberá aplicar la nota de crédito (si es que hay alguna).
@@ -852,7 +850,7 @@ namespace Evlatia.DataLibrary
                 registro.Importe = registro.Cantidad * registro.Unitario + registro.Impuesto;
                 // Calcular origen de cambio.
                 registro.IdMotivoCambio = registro.IdMotivoCambio > 0 ? registro.IdMotivoCambio : (uint)
-                    (solicitud.Origen == SolicitudNCOrigen.Compra ? 4 : solicitud.Origen == SolicitudNCOrigen.Servicio ? 5 : 1);
+                    (solicitud.Origen == SolicitudNCOrigen.Compras ? 4 : solicitud.Origen == SolicitudNCOrigen.Servicio ? 5 : 1);
                 // Configurar que se está modificando el registro.
                 registro.ModificadoPor = id;
                 // Guardar el detalle de la snc.

@@ -642,10 +642,9 @@ namespace Evlatia.DataLibrary.Data
 
             if (resultado)
             {
-                // Only Detalle and Comprobante are refreshed here. facaplicadas keeps whatever the
-                // caller's object already held.
                 registro.Detalle = ObtenerSolicitudesNCDetallesPorSolicitud(registro.Id);
                 registro.Comprobante = ObtenerComprobantePorSolicitud(registro.Id);
+                registro.facaplicadas = ObtenerfacturasnotasdecreditoPoridSolicitud(registro.Id);
             }
 
             return resultado;
@@ -1424,7 +1423,7 @@ namespace Evlatia.DataLibrary.Data
             command["P_TotalArticulos"] = totalArticulos;
             command["P_Observaciones"] = observaciones;
             command["P_PctImpuesto"] = pctImpuesto;
-            command["P_Impuestos"] = impuesto;
+            command["P_Impuesto"] = impuesto;
             command["P_Importe"] = importe;
             command["P_CveOrigen"] = SolicitudNCOrigenHelper.ToString(cveOrigen);
             command["P_CveStatus"] = SolicitudNCStatusHelper.ToString(cveStatus);
@@ -1468,8 +1467,8 @@ namespace Evlatia.DataLibrary.Data
             command["P_IdUsuario"] = registro.ModificadoPor;
             
 
-            // A successful save re-reads through the object overload, which refreshes only Detalle
-            // and Comprobante.
+            // A successful save re-reads through the object overload, which refreshes Detalle,
+            // Comprobante and facaplicadas.
             using (AutoCommitTransactionWrapper wrapper = new AutoCommitTransactionWrapper(Globales.ConnectionString, conexion, transaccion))
             {
                 registro.Id = command.GetUInt(wrapper, "P_Id");

@@ -97,7 +97,6 @@ namespace Evlatia.Entities
     {
         Proveedores,
         Compras,
-        Compra,
         CompraNormal,
         Servicio
     }
