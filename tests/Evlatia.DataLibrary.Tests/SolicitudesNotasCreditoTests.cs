@@ -49,6 +49,28 @@ namespace Evlatia.DataLibrary.Tests
             return solicitud;
         }
 
+        static ComprobanteProveedor Comprobante(Decimal total)
+        {
+            ComprobanteProveedor comprobante = new ComprobanteProveedor
+            {
+                Tipo = TipoComprobanteProveedor.Egreso, Emisor = "XAXX010101000", Fecha = new DateTime(2026, 3, 10), Serie = "NC",
+                Folio = Unico("f"), UUID = Guid.NewGuid().ToString(), Relacionado = "", Moneda = "MXN", Subtotal = total, Total = total, Version = "4.0"
+            };
+            Assert.True(BMComprobanteProveedor.GuardarComprobanteProveedor(comprobante));
+            return comprobante;
+        }
+
+        static Decimal Saldo(ComprobanteProveedor comprobante)
+        {
+            return BMComprobanteProveedor.ObtenerComprobanteProveedor(comprobante.Id).Saldo;
+        }
+
+        static Decimal[] Montos(SolicitudNotaCredito solicitud, params ComprobanteProveedor[] comprobantes)
+        {
+            SolicitudCFDIS ligas = BMComprobanteProveedor.consultasolocitudquetienevariasCFDI(solicitud.Id, 0);
+            return comprobantes.Select(c => ligas.Where(l => l.IdComprobante == c.Id).Sum(l => l.Monto)).ToArray();
+        }
+
         static SolicitudesNotasCreditokeepPDF Buscar(String observaciones, SolicitudNCStatus status = SolicitudNCStatus.Todas,
             SolicitudNCOrigen origen = SolicitudNCOrigen.Proveedores, UInt32 pagina = 0, UInt32 registros = 0)
         {
@@ -208,6 +230,172 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal("FD-" + texto, una.Factura);
             Assert.Equal(solicitud.Id, una.IdSolicitud);
             Assert.False(DAComprobanteProveedor.ObtenerSolicitudNCfacturasPorId(999999999, una));
+        }
+        [Fact]
+        public void GuardarAsignaElComprobanteUnaVez()
+        {
+            ComprobanteProveedor comprobante = Comprobante(500m);
+            SolicitudNotaCredito solicitud = Nueva(Unico("asig"));
+            solicitud.Comprobante = comprobante;
+
+            Assert.True(BMComprobanteProveedor.GuardarSolicitudNotaCredito(solicitud, detalles: null));
+            Assert.True(BMComprobanteProveedor.GuardarSolicitudNotaCredito(solicitud, detalles: null));
+
+            Assert.Equal(comprobante.Id, BMComprobanteProveedor.ObtenerSolicitudNCPorId(solicitud.Id).Comprobante.Id);
+            Assert.Equal(new[] { 116m }, Montos(solicitud, comprobante));
+            Assert.Equal(384m, Saldo(comprobante));
+        }
+
+        [Fact]
+        public void GuardarConMontosDelCfdi()
+        {
+            ComprobanteProveedor comprobante = Comprobante(500m);
+            SolicitudNotaCredito solicitud = Nueva(Unico("cfdi"));
+            solicitud.Comprobante = comprobante;
+            solicitud.SaldoADescontarSol = 116m;
+            solicitud.SoportedeCFDI = 80m;
+            solicitud.facapagar = Facturas("FC-" + solicitud.Observaciones);
+
+            Assert.True(BMComprobanteProveedor.GuardarSolicitudNotaCreditoSOLCFDI(solicitud, new SolicitudNCDetalles { Linea(51) }));
+            Assert.Equal(420m, Saldo(comprobante));
+
+            // A later save gives the link the new amount: the old one goes back to the voucher first.
+            solicitud.Comprobante = comprobante;
+            solicitud.SaldoADescontarSol = 116m;
+            solicitud.SoportedeCFDI = 100m;
+            Assert.True(BMComprobanteProveedor.GuardarSolicitudNotaCreditoSOLCFDI(solicitud, detalles: null));
+
+            SolicitudNotaCredito leida = BMComprobanteProveedor.ObtenerSolicitudNCPorId(solicitud.Id);
+            Assert.Equal(116m, leida.SaldoADescontarSol);
+            Assert.Equal(100m, leida.SoportedeCFDI);
+            Assert.Equal(comprobante.Id, leida.Comprobante.Id);
+            Assert.Single(leida.Detalle);
+            Assert.Single(leida.facaplicadas);
+            Assert.Equal(new[] { 100m }, Montos(solicitud, comprobante));
+            Assert.Equal(400m, Saldo(comprobante));
+        }
+
+        [Fact]
+        public void AsignarCadaComprobanteACadaSolicitud()
+        {
+            SolicitudNotaCredito uno = Guardada(Unico("dos"));
+            SolicitudNotaCredito dos = Guardada(Unico("dos"));
+            ComprobanteProveedor chico = Comprobante(100m);
+            ComprobanteProveedor grande = Comprobante(300m);
+
+            // Without amounts each link takes what the request still lacks, up to the voucher's balance.
+            Assert.Null(BMComprobanteProveedor.GuardarSolicitudNotaCreditoDOS(new[] { chico.Id, grande.Id }, new[] { uno.Id, dos.Id }));
+
+            Assert.Equal(new[] { 100m, 16m }, Montos(uno, chico, grande));
+            Assert.Equal(new[] { 0m, 116m }, Montos(dos, chico, grande));
+            Assert.Equal(0m, Saldo(chico));
+            Assert.Equal(168m, Saldo(grande));
+            SolicitudLammarrowsTotal2 deGrande = BMComprobanteProveedor.consultadeltotalrowsCFDI(grande.Id);
+            Assert.Equal(new[] { uno.Id, dos.Id }, deGrande.Select(l => l.IdSolicitud));
+            Assert.All(deGrande, l => Assert.Equal(2u, l.Total));
+
+            // With amounts: the last voucher gets montoaenviardecfdi, the others montodeotrosidscfdi.
+            SolicitudNotaCredito tres = Guardada(Unico("dos"));
+            ComprobanteProveedor a = Comprobante(100m), b = Comprobante(100m), c = Comprobante(100m);
+            Assert.Null(BMComprobanteProveedor.GuardarSolicitudNotaCreditoDOS(new[] { a.Id, b.Id, c.Id }, new[] { tres.Id }, 40m, 36m, 116m, c.Id));
+
+            Assert.Equal(new[] { 40m, 40m, 36m }, Montos(tres, a, b, c));
+            Assert.Equal(new[] { 60m, 60m, 64m }, new[] { Saldo(a), Saldo(b), Saldo(c) });
+            Assert.Equal(116m, BMComprobanteProveedor.ObtenerSolicitudNCPorId(tres.Id).SaldoADescontarSol);
+            SolicitudLammarrowsTotal segunda = Assert.Single(BMComprobanteProveedor.consultadesolicitud(tres.Id, 2, 1));
+            Assert.Equal(b.Id, segunda.IdComprobante);
+            Assert.Equal(3u, segunda.Total);
+        }
+
+        [Fact]
+        public void ConsultarLosCfdiDeLasSolicitudes()
+        {
+            SolicitudNotaCredito solicitud = Guardada(Unico("cons"));
+            ComprobanteProveedor a = Comprobante(50m), b = Comprobante(500m);
+            BMComprobanteProveedor.GuardarSolicitudNotaCreditoDOS(new[] { a.Id, b.Id }, new[] { solicitud.Id });
+
+            SolicitudCFDIS todas = BMComprobanteProveedor.consultasolocitudquetienevariasCFDI(solicitud.Id, solicitud.IdProveedor);
+            Assert.Equal(new[] { a.Id, b.Id }, todas.Select(l => l.IdComprobante));
+            Assert.Equal(new[] { 0m, 434m }, todas.Select(l => l.Saldo));
+            Assert.Equal(new[] { b.Id }, BMComprobanteProveedor.consultasolocitudquetienevariasCFDI(solicitud.Id, 0, 2, 1).Select(l => l.IdComprobante));
+            Assert.Empty(BMComprobanteProveedor.consultasolocitudquetienevariasCFDI(solicitud.Id, solicitud.IdProveedor + 1));
+            SolicitudCFDI deB = Assert.Single(BMComprobanteProveedor.consultaCFDI(solicitud.Id, 0, b.Id));
+            Assert.Equal(66m, deB.Monto);
+            Assert.Equal(b.UUID, deB.UUID);
+            Assert.Equal(b.UUID, Assert.Single(BMComprobanteProveedor.CFDIbus(b.Id)).UUID);
+        }
+
+        [Fact]
+        public void BajaDeUnCfdiDevuelveSuSaldo()
+        {
+            ComprobanteProveedor comprobante = Comprobante(300m);
+            SolicitudNotaCredito uno = Guardada(Unico("baja"), 116m, "FX-1");
+            SolicitudNotaCredito dos = Guardada(Unico("baja"), 116m, "FX-2");
+            BMComprobanteProveedor.GuardarSolicitudNotaCreditoDOS(new[] { comprobante.Id }, new[] { uno.Id, dos.Id });
+            Assert.Equal(68m, Saldo(comprobante));
+
+            // An unknown status key detaches nothing.
+            BMComprobanteProveedor.BajaCfdiDeSolicitud(new[] { uno.Id }, "3", 116m, comprobante.Id);
+            Assert.Equal(68m, Saldo(comprobante));
+
+            BMComprobanteProveedor.BajaCfdiDeSolicitud(new[] { uno.Id }, "2", 116m, comprobante.Id);
+            Assert.Empty(BMComprobanteProveedor.consultasolocitudquetienevariasCFDI(uno.Id, 0));
+            Assert.Equal(184m, Saldo(comprobante));
+            Assert.Equal(SolicitudNCStatus.Aplicada, BMComprobanteProveedor.ObtenerSolicitudNCPorId(uno.Id).Status);
+            Assert.Single(BMComprobanteProveedor.ObtenerSolicitudNCPorId(uno.Id).facaplicadas);
+
+            // The DESUNIRFACTURAS one also removes the request's invoice links; a second baja gives nothing back.
+            BMComprobanteProveedor.BajaCfdiDeSolicitudDESUNIRFACTURAS(new[] { dos.Id, uno.Id }, "1", 116m, comprobante.Id);
+            SolicitudNotaCredito leida = BMComprobanteProveedor.ObtenerSolicitudNCPorId(dos.Id);
+            Assert.Equal(SolicitudNCStatus.Procesamiento, leida.Status);
+            Assert.Null(leida.Comprobante);
+            Assert.Empty(leida.facaplicadas);
+            Assert.Equal(300m, Saldo(comprobante));
+        }
+
+        [Fact]
+        public void BajaDeVariosCfdiConSusSaldos()
+        {
+            ComprobanteProveedor a = Comprobante(100m), b = Comprobante(100m);
+            SolicitudNotaCredito uno = Guardada(Unico("bajas"), 116m, "FY-1");
+            SolicitudNotaCredito dos = Guardada(Unico("bajas"), 116m, "FY-2");
+            BMComprobanteProveedor.GuardarSolicitudNotaCreditoDOS(new[] { a.Id, b.Id }, new[] { uno.Id }, 60m, 56m, 116m, b.Id);
+            BMComprobanteProveedor.GuardarSolicitudNotaCreditoDOS(new[] { a.Id, b.Id }, new[] { dos.Id }, 40m, 44m, 84m, b.Id);
+            Assert.Equal(new[] { 0m, 0m }, new[] { Saldo(a), Saldo(b) });
+
+            // The chosen voucher gets saldooperacion back, every other one saldodecerocfdi; the request is applied.
+            BMComprobanteProveedor.BajaCfdiDeSolicitudnormal(new[] { uno.Id }, new[] { a.Id, b.Id }, b.Id, 56m, 60m, "1");
+            Assert.Equal(new[] { 60m, 56m }, new[] { Saldo(a), Saldo(b) });
+            Assert.Empty(BMComprobanteProveedor.consultadesolicitud(uno.Id));
+            Assert.Equal(SolicitudNCStatus.Aplicada, BMComprobanteProveedor.ObtenerSolicitudNCPorId(uno.Id).Status);
+            Assert.Single(BMComprobanteProveedor.ObtenerSolicitudNCPorId(uno.Id).facaplicadas);
+
+            BMComprobanteProveedor.BajaCfdiDeSolicitudnormalDESUNIRFACTURAS(new[] { dos.Id }, new[] { a.Id, b.Id }, a.Id, 40m, 44m, "1");
+            Assert.Equal(new[] { 100m, 100m }, new[] { Saldo(a), Saldo(b) });
+            Assert.Empty(BMComprobanteProveedor.ObtenerSolicitudNCPorId(dos.Id).facaplicadas);
+        }
+
+        [Fact]
+        public void BajaDeLaSolicitudEnteraDesdeLaCapaDeDatos()
+        {
+            ComprobanteProveedor a = Comprobante(100m), b = Comprobante(100m);
+            SolicitudNotaCredito uno = Guardada(Unico("bajada"), 116m, "FZ-1");
+            SolicitudNotaCredito dos = Guardada(Unico("bajada"), 116m, "FZ-2");
+            BMComprobanteProveedor.GuardarSolicitudNotaCreditoDOS(new[] { a.Id, b.Id }, new[] { uno.Id });
+            BMComprobanteProveedor.GuardarSolicitudNotaCreditoDOS(new[] { b.Id }, new[] { dos.Id });
+            Assert.Equal(new[] { 0m, 0m }, new[] { Saldo(a), Saldo(b) });
+
+            SolicitudNotaCredito baja = Assert.Single(DAComprobanteProveedor.BajaCfdiDeSolicitudnormal(uno.Id, SolicitudNCStatus.Procesamiento));
+            Assert.Equal(uno.Id, baja.Id);
+            Assert.Equal(new[] { 100m, 16m }, new[] { Saldo(a), Saldo(b) });
+            Assert.Null(BMComprobanteProveedor.ObtenerSolicitudNCPorId(uno.Id).Comprobante);
+            Assert.Single(BMComprobanteProveedor.ObtenerSolicitudNCPorId(uno.Id).facaplicadas);
+
+            DAComprobanteProveedor.BajaCfdiDeSolicitudnormalDESUNIRFACTURAS(dos.Id, SolicitudNCStatus.Aplicada);
+            SolicitudNotaCredito leida = BMComprobanteProveedor.ObtenerSolicitudNCPorId(dos.Id);
+            Assert.Equal(100m, Saldo(b));
+            Assert.Equal(SolicitudNCStatus.Aplicada, leida.Status);
+            Assert.Empty(leida.facaplicadas);
         }
     }
 }
