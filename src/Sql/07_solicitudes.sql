@@ -158,16 +158,12 @@ BEGIN
     ORDER BY Id LIMIT 1;
 END //
 
--- P_Lista: the lines' ids as a one-dimensional array in base 64 (the ids as 4-byte little-endian unsigned
--- integers, one after the other, as Buffer.BlockCopy of a UInt32[] gives them).
-CREATE PROCEDURE SolicitudesNotasCreditoDeta_Obtener(IN P_Lista TEXT)
+-- P_Lista: the lines' ids as a one-dimensional array in base 64, read as the voucher lists are
+-- (ComprobantesProveedor_Ids, 05_comprobantes.sql).
+CREATE PROCEDURE SolicitudesNotasCreditoDeta_Obtener(IN P_Lista LONGTEXT)
 BEGIN
-    DECLARE v_Bytes BLOB DEFAULT IFNULL(FROM_BASE64(P_Lista), '');
-    WITH RECURSIVE n (i) AS (SELECT 0 UNION ALL SELECT i + 1 FROM n WHERE (i + 2) * 4 <= LENGTH(v_Bytes))
-    SELECT d.* FROM SolicitudesNotasCreditoDeta d
-    WHERE LENGTH(v_Bytes) >= 4
-      AND d.Id IN (SELECT CONV(HEX(REVERSE(SUBSTRING(v_Bytes, i * 4 + 1, 4))), 16, 10) FROM n)
-    ORDER BY d.Id;
+    DECLARE v_Ids LONGTEXT DEFAULT ComprobantesProveedor_Ids(P_Lista);
+    SELECT * FROM SolicitudesNotasCreditoDeta WHERE FIND_IN_SET(Id, v_Ids) > 0 ORDER BY Id;
 END //
 
 -- Invoice links ----------------------------------------------------------------------------------
