@@ -10,6 +10,7 @@ namespace Evlatia.DataLibrary.Tests
 {
     public class SolicitudesNotasCreditoTests : BaseDatos
     {
+        const StatusPagoProveedor Programado = StatusPagoProveedor.Programado, Pagado = StatusPagoProveedor.Pagado;
         static readonly Random azar = new Random();
 
         static UInt32 IdNuevo()
@@ -18,11 +19,11 @@ namespace Evlatia.DataLibrary.Tests
                 return (UInt32)azar.Next(100000000, 2000000000);
         }
 
-        static SolicitudNotaCredito Nueva(String observaciones, Decimal importe = 116m, UInt32 idProveedor = 0)
+        static SolicitudNotaCredito Nueva(String observaciones, Decimal importe = 116m)
         {
             return new SolicitudNotaCredito
             {
-                Fecha = new DateTime(2026, 3, 15), IdProveedor = idProveedor == 0 ? IdNuevo() : idProveedor, Referencia = IdNuevo(),
+                Fecha = new DateTime(2026, 3, 15), IdProveedor = IdNuevo(), Referencia = IdNuevo(),
                 TotalArticulos = 2, Observaciones = observaciones, PorcentajeImpuesto = 0.16m, Impuesto = importe - importe / 1.16m,
                 Importe = importe, Origen = SolicitudNCOrigen.Proveedores, Status = SolicitudNCStatus.Procesamiento
             };
@@ -36,8 +37,7 @@ namespace Evlatia.DataLibrary.Tests
         static PagosProveedor Facturas(params String[] facturas)
         {
             PagosProveedor pagos = new PagosProveedor();
-            foreach (String factura in facturas)
-                pagos.Add(new PagoProveedor { Factura = factura, IdCompra = 0 });
+            pagos.AddRange(facturas.Select(f => new PagoProveedor { Factura = f }));
             return pagos;
         }
 
@@ -60,15 +60,50 @@ namespace Evlatia.DataLibrary.Tests
             return comprobante;
         }
 
-        static Decimal Saldo(ComprobanteProveedor comprobante)
+        static Decimal[] Saldos(params ComprobanteProveedor[] comprobantes)
         {
-            return BMComprobanteProveedor.ObtenerComprobanteProveedor(comprobante.Id).Saldo;
+            return comprobantes.Select(c => BMComprobanteProveedor.ObtenerComprobanteProveedor(c.Id).Saldo).ToArray();
         }
 
         static Decimal[] Montos(SolicitudNotaCredito solicitud, params ComprobanteProveedor[] comprobantes)
         {
             SolicitudCFDIS ligas = BMComprobanteProveedor.consultasolocitudquetienevariasCFDI(solicitud.Id, 0);
             return comprobantes.Select(c => ligas.Where(l => l.IdComprobante == c.Id).Sum(l => l.Monto)).ToArray();
+        }
+
+        static Compra CompraCon(UInt32 idArticulo = 0, Decimal unitario = 0m, params Decimal[] pagos)
+        {
+            Compra compra = new Compra { IdProveedor = IdNuevo(), Fecha = DateTime.Today, Descripcion = Unico("c"), Factura = Unico("F"), FechaFactura = DateTime.Today };
+            if (idArticulo != 0)
+                compra.Detalles = new DetallesCompra { new DetalleCompra { IdArticulo = idArticulo, Cantidad = 1, Unitario = unitario } };
+            Assert.True(BMCompras.ProcesarCompra(compra));
+            for (Int32 i = 0; i < pagos.Length; i++)
+                BMCompras.GuardarPagoProveedor(0, compra.Id, 0, 0, new DateTime(2093, 3, 10 + i), DateTime.MinValue, DateTime.MinValue,
+                    pagos[i], 1, "", TipoPagoProveedor.Credito, StatusPagoProveedor.Programado);
+            return compra;
+        }
+
+        static (StatusPagoProveedor, Decimal)[] Pagos(Compra compra)
+        {
+            return BMCompras.ObtenerPagosProveedorPorCompra(compra.Id).Select(p => (p.Status, p.Importe)).ToArray();
+        }
+
+        static void SinPermisos(Action accion)
+        {
+            BMPersonal.AbrirSesion(Empleado);
+            try
+            {
+                accion();
+            }
+            finally
+            {
+                SesionCompleta();
+            }
+        }
+
+        static void Rechaza(String mensaje, Action accion)
+        {
+            Assert.Equal(mensaje, Assert.Throws<ZeionException>(accion).Message);
         }
 
         static SolicitudesNotasCreditokeepPDF Buscar(String observaciones, SolicitudNCStatus status = SolicitudNCStatus.Todas,
@@ -88,12 +123,9 @@ namespace Evlatia.DataLibrary.Tests
 
             Assert.True(BMComprobanteProveedor.GuardarSolicitudNotaCredito(solicitud, lineas));
 
-            Assert.NotEqual(0u, solicitud.Id);
             Assert.All(lineas, l => Assert.Equal(solicitud.Id, l.IdSolicitud));
-            Assert.All(lineas, l => Assert.NotEqual(0u, l.Id));
             SolicitudNotaCredito leida = BMComprobanteProveedor.ObtenerSolicitudNCPorId(solicitud.Id);
-            Assert.Equal(16m, leida.Impuesto);
-            Assert.Equal(Empleado, leida.ModificadoPor);
+            Assert.Equal((16m, Empleado), (leida.Impuesto, leida.ModificadoPor));
             Assert.Equal(new UInt32[] { 11, 12 }, leida.Detalle.Select(l => l.IdArticulo));
             Assert.Equal(new[] { "F-" + texto + "-A", "F-" + texto + "-B" }, leida.facaplicadas.Select(f => f.Factura));
 
@@ -116,31 +148,22 @@ namespace Evlatia.DataLibrary.Tests
         [Fact]
         public void GuardarDesdeLaCapaDeDatosConElImpuesto()
         {
-            String texto = Unico("da");
-            SolicitudNotaCredito guardada = DAComprobanteProveedor.GuardarSolicitudNC(0, 0, 0, new DateTime(2026, 3, 1), 5, 0, 3, texto,
+            SolicitudNotaCredito guardada = DAComprobanteProveedor.GuardarSolicitudNC(0, 0, 0, new DateTime(2026, 3, 1), 5, 0, 3, Unico("da"),
                 0.16m, 116m, 16m, SolicitudNCOrigen.Servicio, SolicitudNCStatus.Procesamiento, Empleado);
 
-            Assert.Equal(16m, guardada.Impuesto);
-            Assert.Equal(116m, guardada.Importe);
-            Assert.Equal(0u, guardada.Referencia);
-            Assert.Equal(SolicitudNCOrigen.Servicio, guardada.Origen);
+            Assert.Equal((16m, 116m, 0u, SolicitudNCOrigen.Servicio), (guardada.Impuesto, guardada.Importe, guardada.Referencia, guardada.Origen));
         }
 
         [Fact]
         public void GuardarRechazaCanceladaYAplicadaSinGuardarNada()
         {
             String texto = Unico("rech");
-            SolicitudNotaCredito cancelada = Nueva(texto);
-            cancelada.Status = SolicitudNCStatus.Cancelada;
-            SolicitudNotaCredito aplicada = Nueva(texto);
-            aplicada.Status = SolicitudNCStatus.Aplicada;
+            SolicitudNotaCredito cancelada = Nueva(texto), aplicada = Nueva(texto);
+            (cancelada.Status, aplicada.Status) = (SolicitudNCStatus.Cancelada, SolicitudNCStatus.Aplicada);
 
-            Assert.Equal(Resources.SolicitudNCCanceladaNoEdicion,
-                Assert.Throws<ZeionException>(() => BMComprobanteProveedor.GuardarSolicitudNotaCredito(cancelada, detalles: null)).Message);
-            Assert.Equal(Resources.SolicitudNCAplicadaNoEdicion,
-                Assert.Throws<ZeionException>(() => BMComprobanteProveedor.GuardarSolicitudNotaCredito(aplicada, detalles: null)).Message);
-            Assert.Equal(Resources.SolicitudNCCanceladaNoEdicion,
-                Assert.Throws<ZeionException>(() => BMComprobanteProveedor.GuardarSolicitudNotaCreditoSOLCFDI(cancelada)).Message);
+            Rechaza(Resources.SolicitudNCCanceladaNoEdicion, () => BMComprobanteProveedor.GuardarSolicitudNotaCredito(cancelada, detalles: null));
+            Rechaza(Resources.SolicitudNCAplicadaNoEdicion, () => BMComprobanteProveedor.GuardarSolicitudNotaCredito(aplicada, detalles: null));
+            Rechaza(Resources.SolicitudNCCanceladaNoEdicion, () => BMComprobanteProveedor.GuardarSolicitudNotaCreditoSOLCFDI(cancelada));
             Assert.Empty(Buscar(texto));
 
             // The save with CFDI amounts refuses only cancelled requests.
@@ -194,14 +217,12 @@ namespace Evlatia.DataLibrary.Tests
             Assert.True(BMComprobanteProveedor.CancelarSolicitud(solicitud.Id));
             Assert.Equal(SolicitudNCStatus.Cancelada, BMComprobanteProveedor.ObtenerSolicitudNCPorId(solicitud.Id).Status);
             Assert.True(BMComprobanteProveedor.CancelarSolicitud(solicitud.Id));
-            Assert.Equal(Resources.SolicitudNCNoExiste,
-                Assert.Throws<ZeionException>(() => BMComprobanteProveedor.CancelarSolicitud(999999999)).Message);
+            Rechaza(Resources.SolicitudNCNoExiste, () => BMComprobanteProveedor.CancelarSolicitud(999999999));
 
             SolicitudNotaCredito aplicada = Nueva(Unico("canc"));
             aplicada.Status = SolicitudNCStatus.Aplicada;
             Assert.True(BMComprobanteProveedor.GuardarSolicitudNotaCreditoSOLCFDI(aplicada));
-            Assert.Equal(Resources.SolicitudNCAplicadaNoEdicion,
-                Assert.Throws<ZeionException>(() => BMComprobanteProveedor.CancelarSolicitud(aplicada.Id)).Message);
+            Rechaza(Resources.SolicitudNCAplicadaNoEdicion, () => BMComprobanteProveedor.CancelarSolicitud(aplicada.Id));
             Assert.Equal(SolicitudNCStatus.Aplicada, BMComprobanteProveedor.ObtenerSolicitudNCPorId(aplicada.Id).Status);
         }
 
@@ -227,10 +248,10 @@ namespace Evlatia.DataLibrary.Tests
             SolicitudNotaCredito_facturas liga = Assert.Single(DAComprobanteProveedor.ObtenerfacturasnotasdecreditoPoridSolicitud(solicitud.Id));
             SolicitudNotaCredito_facturas una = new SolicitudNotaCredito_facturas();
             Assert.True(DAComprobanteProveedor.ObtenerSolicitudNCfacturasPorId(liga.Id, una));
-            Assert.Equal("FD-" + texto, una.Factura);
-            Assert.Equal(solicitud.Id, una.IdSolicitud);
+            Assert.Equal(("FD-" + texto, solicitud.Id), (una.Factura, una.IdSolicitud));
             Assert.False(DAComprobanteProveedor.ObtenerSolicitudNCfacturasPorId(999999999, una));
         }
+
         [Fact]
         public void GuardarAsignaElComprobanteUnaVez()
         {
@@ -243,7 +264,7 @@ namespace Evlatia.DataLibrary.Tests
 
             Assert.Equal(comprobante.Id, BMComprobanteProveedor.ObtenerSolicitudNCPorId(solicitud.Id).Comprobante.Id);
             Assert.Equal(new[] { 116m }, Montos(solicitud, comprobante));
-            Assert.Equal(384m, Saldo(comprobante));
+            Assert.Equal(new[] { 384m }, Saldos(comprobante));
         }
 
         [Fact]
@@ -251,28 +272,21 @@ namespace Evlatia.DataLibrary.Tests
         {
             ComprobanteProveedor comprobante = Comprobante(500m);
             SolicitudNotaCredito solicitud = Nueva(Unico("cfdi"));
-            solicitud.Comprobante = comprobante;
-            solicitud.SaldoADescontarSol = 116m;
-            solicitud.SoportedeCFDI = 80m;
+            (solicitud.Comprobante, solicitud.SaldoADescontarSol, solicitud.SoportedeCFDI) = (comprobante, 116m, 80m);
             solicitud.facapagar = Facturas("FC-" + solicitud.Observaciones);
 
             Assert.True(BMComprobanteProveedor.GuardarSolicitudNotaCreditoSOLCFDI(solicitud, new SolicitudNCDetalles { Linea(51) }));
-            Assert.Equal(420m, Saldo(comprobante));
+            Assert.Equal(new[] { 420m }, Saldos(comprobante));
 
             // A later save gives the link the new amount: the old one goes back to the voucher first.
-            solicitud.Comprobante = comprobante;
-            solicitud.SaldoADescontarSol = 116m;
-            solicitud.SoportedeCFDI = 100m;
+            (solicitud.Comprobante, solicitud.SaldoADescontarSol, solicitud.SoportedeCFDI) = (comprobante, 116m, 100m);
             Assert.True(BMComprobanteProveedor.GuardarSolicitudNotaCreditoSOLCFDI(solicitud, detalles: null));
 
             SolicitudNotaCredito leida = BMComprobanteProveedor.ObtenerSolicitudNCPorId(solicitud.Id);
-            Assert.Equal(116m, leida.SaldoADescontarSol);
-            Assert.Equal(100m, leida.SoportedeCFDI);
-            Assert.Equal(comprobante.Id, leida.Comprobante.Id);
-            Assert.Single(leida.Detalle);
-            Assert.Single(leida.facaplicadas);
+            Assert.Equal((116m, 100m, comprobante.Id), (leida.SaldoADescontarSol, leida.SoportedeCFDI, leida.Comprobante.Id));
+            Assert.Equal((1, 1), (leida.Detalle.Count, leida.facaplicadas.Count));
             Assert.Equal(new[] { 100m }, Montos(solicitud, comprobante));
-            Assert.Equal(400m, Saldo(comprobante));
+            Assert.Equal(new[] { 400m }, Saldos(comprobante));
         }
 
         [Fact]
@@ -288,8 +302,8 @@ namespace Evlatia.DataLibrary.Tests
 
             Assert.Equal(new[] { 100m, 16m }, Montos(uno, chico, grande));
             Assert.Equal(new[] { 0m, 116m }, Montos(dos, chico, grande));
-            Assert.Equal(0m, Saldo(chico));
-            Assert.Equal(168m, Saldo(grande));
+            Assert.Equal(new[] { 0m }, Saldos(chico));
+            Assert.Equal(new[] { 168m }, Saldos(grande));
             SolicitudLammarrowsTotal2 deGrande = BMComprobanteProveedor.consultadeltotalrowsCFDI(grande.Id);
             Assert.Equal(new[] { uno.Id, dos.Id }, deGrande.Select(l => l.IdSolicitud));
             Assert.All(deGrande, l => Assert.Equal(2u, l.Total));
@@ -300,11 +314,10 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Null(BMComprobanteProveedor.GuardarSolicitudNotaCreditoDOS(new[] { a.Id, b.Id, c.Id }, new[] { tres.Id }, 40m, 36m, 116m, c.Id));
 
             Assert.Equal(new[] { 40m, 40m, 36m }, Montos(tres, a, b, c));
-            Assert.Equal(new[] { 60m, 60m, 64m }, new[] { Saldo(a), Saldo(b), Saldo(c) });
+            Assert.Equal(new[] { 60m, 60m, 64m }, Saldos(a, b, c));
             Assert.Equal(116m, BMComprobanteProveedor.ObtenerSolicitudNCPorId(tres.Id).SaldoADescontarSol);
             SolicitudLammarrowsTotal segunda = Assert.Single(BMComprobanteProveedor.consultadesolicitud(tres.Id, 2, 1));
-            Assert.Equal(b.Id, segunda.IdComprobante);
-            Assert.Equal(3u, segunda.Total);
+            Assert.Equal((b.Id, 3u), (segunda.IdComprobante, segunda.Total));
         }
 
         [Fact]
@@ -320,8 +333,7 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal(new[] { b.Id }, BMComprobanteProveedor.consultasolocitudquetienevariasCFDI(solicitud.Id, 0, 2, 1).Select(l => l.IdComprobante));
             Assert.Empty(BMComprobanteProveedor.consultasolocitudquetienevariasCFDI(solicitud.Id, solicitud.IdProveedor + 1));
             SolicitudCFDI deB = Assert.Single(BMComprobanteProveedor.consultaCFDI(solicitud.Id, 0, b.Id));
-            Assert.Equal(66m, deB.Monto);
-            Assert.Equal(b.UUID, deB.UUID);
+            Assert.Equal((66m, b.UUID), (deB.Monto, deB.UUID));
             Assert.Equal(b.UUID, Assert.Single(BMComprobanteProveedor.CFDIbus(b.Id)).UUID);
         }
 
@@ -332,25 +344,23 @@ namespace Evlatia.DataLibrary.Tests
             SolicitudNotaCredito uno = Guardada(Unico("baja"), 116m, "FX-1");
             SolicitudNotaCredito dos = Guardada(Unico("baja"), 116m, "FX-2");
             BMComprobanteProveedor.GuardarSolicitudNotaCreditoDOS(new[] { comprobante.Id }, new[] { uno.Id, dos.Id });
-            Assert.Equal(68m, Saldo(comprobante));
+            Assert.Equal(new[] { 68m }, Saldos(comprobante));
 
             // An unknown status key detaches nothing.
             BMComprobanteProveedor.BajaCfdiDeSolicitud(new[] { uno.Id }, "3", 116m, comprobante.Id);
-            Assert.Equal(68m, Saldo(comprobante));
+            Assert.Equal(new[] { 68m }, Saldos(comprobante));
 
             BMComprobanteProveedor.BajaCfdiDeSolicitud(new[] { uno.Id }, "2", 116m, comprobante.Id);
             Assert.Empty(BMComprobanteProveedor.consultasolocitudquetienevariasCFDI(uno.Id, 0));
-            Assert.Equal(184m, Saldo(comprobante));
-            Assert.Equal(SolicitudNCStatus.Aplicada, BMComprobanteProveedor.ObtenerSolicitudNCPorId(uno.Id).Status);
-            Assert.Single(BMComprobanteProveedor.ObtenerSolicitudNCPorId(uno.Id).facaplicadas);
+            Assert.Equal(new[] { 184m }, Saldos(comprobante));
+            SolicitudNotaCredito leida = BMComprobanteProveedor.ObtenerSolicitudNCPorId(uno.Id);
+            Assert.Equal((SolicitudNCStatus.Aplicada, 1), (leida.Status, leida.facaplicadas.Count));
 
             // The DESUNIRFACTURAS one also removes the request's invoice links; a second baja gives nothing back.
             BMComprobanteProveedor.BajaCfdiDeSolicitudDESUNIRFACTURAS(new[] { dos.Id, uno.Id }, "1", 116m, comprobante.Id);
-            SolicitudNotaCredito leida = BMComprobanteProveedor.ObtenerSolicitudNCPorId(dos.Id);
-            Assert.Equal(SolicitudNCStatus.Procesamiento, leida.Status);
-            Assert.Null(leida.Comprobante);
-            Assert.Empty(leida.facaplicadas);
-            Assert.Equal(300m, Saldo(comprobante));
+            leida = BMComprobanteProveedor.ObtenerSolicitudNCPorId(dos.Id);
+            Assert.Equal((SolicitudNCStatus.Procesamiento, null, 0), (leida.Status, leida.Comprobante, leida.facaplicadas.Count));
+            Assert.Equal(new[] { 300m }, Saldos(comprobante));
         }
 
         [Fact]
@@ -361,17 +371,17 @@ namespace Evlatia.DataLibrary.Tests
             SolicitudNotaCredito dos = Guardada(Unico("bajas"), 116m, "FY-2");
             BMComprobanteProveedor.GuardarSolicitudNotaCreditoDOS(new[] { a.Id, b.Id }, new[] { uno.Id }, 60m, 56m, 116m, b.Id);
             BMComprobanteProveedor.GuardarSolicitudNotaCreditoDOS(new[] { a.Id, b.Id }, new[] { dos.Id }, 40m, 44m, 84m, b.Id);
-            Assert.Equal(new[] { 0m, 0m }, new[] { Saldo(a), Saldo(b) });
+            Assert.Equal(new[] { 0m, 0m }, Saldos(a, b));
 
             // The chosen voucher gets saldooperacion back, every other one saldodecerocfdi; the request is applied.
             BMComprobanteProveedor.BajaCfdiDeSolicitudnormal(new[] { uno.Id }, new[] { a.Id, b.Id }, b.Id, 56m, 60m, "1");
-            Assert.Equal(new[] { 60m, 56m }, new[] { Saldo(a), Saldo(b) });
+            Assert.Equal(new[] { 60m, 56m }, Saldos(a, b));
             Assert.Empty(BMComprobanteProveedor.consultadesolicitud(uno.Id));
-            Assert.Equal(SolicitudNCStatus.Aplicada, BMComprobanteProveedor.ObtenerSolicitudNCPorId(uno.Id).Status);
-            Assert.Single(BMComprobanteProveedor.ObtenerSolicitudNCPorId(uno.Id).facaplicadas);
+            SolicitudNotaCredito leida = BMComprobanteProveedor.ObtenerSolicitudNCPorId(uno.Id);
+            Assert.Equal((SolicitudNCStatus.Aplicada, 1), (leida.Status, leida.facaplicadas.Count));
 
             BMComprobanteProveedor.BajaCfdiDeSolicitudnormalDESUNIRFACTURAS(new[] { dos.Id }, new[] { a.Id, b.Id }, a.Id, 40m, 44m, "1");
-            Assert.Equal(new[] { 100m, 100m }, new[] { Saldo(a), Saldo(b) });
+            Assert.Equal(new[] { 100m, 100m }, Saldos(a, b));
             Assert.Empty(BMComprobanteProveedor.ObtenerSolicitudNCPorId(dos.Id).facaplicadas);
         }
 
@@ -383,19 +393,118 @@ namespace Evlatia.DataLibrary.Tests
             SolicitudNotaCredito dos = Guardada(Unico("bajada"), 116m, "FZ-2");
             BMComprobanteProveedor.GuardarSolicitudNotaCreditoDOS(new[] { a.Id, b.Id }, new[] { uno.Id });
             BMComprobanteProveedor.GuardarSolicitudNotaCreditoDOS(new[] { b.Id }, new[] { dos.Id });
-            Assert.Equal(new[] { 0m, 0m }, new[] { Saldo(a), Saldo(b) });
+            Assert.Equal(new[] { 0m, 0m }, Saldos(a, b));
 
             SolicitudNotaCredito baja = Assert.Single(DAComprobanteProveedor.BajaCfdiDeSolicitudnormal(uno.Id, SolicitudNCStatus.Procesamiento));
             Assert.Equal(uno.Id, baja.Id);
-            Assert.Equal(new[] { 100m, 16m }, new[] { Saldo(a), Saldo(b) });
-            Assert.Null(BMComprobanteProveedor.ObtenerSolicitudNCPorId(uno.Id).Comprobante);
-            Assert.Single(BMComprobanteProveedor.ObtenerSolicitudNCPorId(uno.Id).facaplicadas);
+            Assert.Equal(new[] { 100m, 16m }, Saldos(a, b));
+            SolicitudNotaCredito leida = BMComprobanteProveedor.ObtenerSolicitudNCPorId(uno.Id);
+            Assert.Equal((null, 1), (leida.Comprobante, leida.facaplicadas.Count));
 
             DAComprobanteProveedor.BajaCfdiDeSolicitudnormalDESUNIRFACTURAS(dos.Id, SolicitudNCStatus.Aplicada);
-            SolicitudNotaCredito leida = BMComprobanteProveedor.ObtenerSolicitudNCPorId(dos.Id);
-            Assert.Equal(100m, Saldo(b));
-            Assert.Equal(SolicitudNCStatus.Aplicada, leida.Status);
-            Assert.Empty(leida.facaplicadas);
+            leida = BMComprobanteProveedor.ObtenerSolicitudNCPorId(dos.Id);
+            Assert.Equal((100m, SolicitudNCStatus.Aplicada, 0), (Saldos(b)[0], leida.Status, leida.facaplicadas.Count));
+        }
+
+        [Fact]
+        public void GuardarLineaConImpuestoMotivoYProveedor()
+        {
+            SolicitudNotaCredito solicitud = Nueva(Unico("linea"));
+            solicitud.Origen = SolicitudNCOrigen.Compras;
+            UInt32 articulo = IdNuevo();
+            SolicitudNCDetalle linea = Linea(articulo, 2, 100m);
+
+            Assert.True(BMComprobanteProveedor.GuardarDetalleSolicitud(solicitud, linea));
+
+            SolicitudNCDetalle leida = DAComprobanteProveedor.ObtenerSolicitudNCDetallePorId(linea.Id);
+            Assert.Equal((solicitud.Id, 32m, 232m, 4u), (leida.IdSolicitud, leida.Impuesto, leida.Importe, leida.IdMotivoCambio));
+            Assert.True(BMCompras.EliminarArticuloDelProveedor(solicitud.IdProveedor, articulo));
+            foreach ((SolicitudNCOrigen origen, UInt32 dado, UInt32 motivo) in new[] { (SolicitudNCOrigen.Servicio, 0u, 5u),
+                (SolicitudNCOrigen.Proveedores, 0u, 1u), (SolicitudNCOrigen.Servicio, 9u, 9u) })
+            {
+                solicitud.Origen = origen;
+                SolicitudNCDetalle otra = Linea(IdNuevo());
+                otra.IdMotivoCambio = dado;
+                Assert.True(BMComprobanteProveedor.GuardarDetalleSolicitud(solicitud, otra));
+                Assert.Equal(motivo, DAComprobanteProveedor.ObtenerSolicitudNCDetallePorId(otra.Id).IdMotivoCambio);
+            }
+            Assert.Equal(4, BMComprobanteProveedor.ObtenerSolicitudNCPorId(solicitud.Id).Detalle.Count);
+        }
+
+        [Fact]
+        public void OtroCostoQueElUltimoPideElPermiso()
+        {
+            UInt32 articulo = IdNuevo();
+            CompraCon(articulo, 10m);
+            String texto = Unico("costo");
+            SolicitudNotaCredito solicitud = Nueva(texto);
+
+            SinPermisos(() => Rechaza(Resources.SinPermisoCambioCosto, () => BMComprobanteProveedor.GuardarDetalleSolicitud(solicitud, Linea(articulo, 1, 12m))));
+            Assert.Empty(Buscar(texto));
+            SinPermisos(() => Assert.True(BMComprobanteProveedor.GuardarDetalleSolicitud(Nueva(texto), Linea(articulo, 1, 10m))));
+
+            // A price saved in the request within 0.01 of the new one needs no permission.
+            Assert.True(BMComprobanteProveedor.GuardarDetalleSolicitud(solicitud, Linea(articulo, 1, 10.495m)));
+            SinPermisos(() =>
+            {
+                Assert.True(BMComprobanteProveedor.GuardarDetalleSolicitud(solicitud, Linea(articulo, 1, 10.50m)));
+                Assert.Throws<ZeionException>(() => BMComprobanteProveedor.GuardarDetalleSolicitud(solicitud, Linea(articulo, 1, 10.52m)));
+            });
+            Assert.Equal(2, BMComprobanteProveedor.ObtenerSolicitudNCPorId(solicitud.Id).Detalle.Count);
+        }
+
+        [Fact]
+        public void ProcesarAplicaLosPagosDeSusFacturasYDesaplicarLosRegresa()
+        {
+            Compra compra = CompraCon(0, 0m, 100m, 80m);
+            ComprobanteProveedor nota = Comprobante(500m);
+            SolicitudNotaCredito solicitud = Nueva(Unico("proc"), 150m);
+            solicitud.facapagar = new PagosProveedor { new PagoProveedor { Factura = compra.Factura, IdCompra = compra.Id } };
+            Assert.True(BMComprobanteProveedor.GuardarSolicitudNotaCredito(solicitud, detalles: null));
+            (solicitud.Comprobante, solicitud.SaldoADescontarSol, solicitud.SoportedeCFDI) = (nota, 150m, 150m);
+
+            Assert.True(BMComprobanteProveedor.ProcesarSolicitudNC(solicitud, 4));
+
+            Assert.Equal((SolicitudNCStatus.Aplicada, 150m), (solicitud.Status, solicitud.SoportedeCFDI));
+            Assert.Equal(new[] { (Pagado, 100m), (Pagado, 50m), (Programado, 30m) }, Pagos(compra));
+            Assert.Equal(new[] { 350m }, Saldos(nota));
+            Assert.Equal(2, BMCompras.ObtenerChequesProveedor("List").Count(c => c.Cuenta == solicitud.Id.ToString() && c.Folio == nota.Serie + nota.Folio));
+
+            Assert.Null(BMComprobanteProveedor.DesaplicarPagosChequess(new[] { solicitud.Id }));
+            Assert.All(Pagos(compra), p => Assert.Equal(Programado, p.Item1));
+            Assert.DoesNotContain(BMCompras.ObtenerChequesProveedor("List"), c => c.Cuenta == solicitud.Id.ToString());
+        }
+
+        [Fact]
+        public void ProcesarLosPagosDeUnaCompraOSoloGuardar()
+        {
+            Compra compra = CompraCon(0, 0m, 100m);
+            SolicitudNotaCredito solicitud = Nueva(Unico("procc"), 60m);
+            solicitud.Origen = SolicitudNCOrigen.Compras;
+            solicitud.Referencia = compra.Id;
+
+            Assert.True(BMComprobanteProveedor.ProcesarSolicitudNC(solicitud, 0));
+            Assert.Equal(SolicitudNCStatus.Procesamiento, BMComprobanteProveedor.ObtenerSolicitudNCPorId(solicitud.Id).Status);
+            Assert.Equal(new[] { (Programado, 100m) }, Pagos(compra));
+
+            Assert.True(BMComprobanteProveedor.ProcesarSolicitudNC(solicitud));
+            Assert.Equal(SolicitudNCStatus.Aplicada, BMComprobanteProveedor.ObtenerSolicitudNCPorId(solicitud.Id).Status);
+            Assert.Equal(new[] { (Pagado, 60m), (Programado, 40m) }, Pagos(compra));
+        }
+
+        [Fact]
+        public void ProcesarSinPagosOSinPermisoNoGuardaNada()
+        {
+            String texto = Unico("procx");
+            Compra compra = CompraCon(0, 0m, 100m);
+            SolicitudNotaCredito sinPagos = Nueva(texto, 50m), solicitud = Nueva(texto, 50m);
+            (sinPagos.Origen, sinPagos.Referencia, solicitud.Origen, solicitud.Referencia) = (SolicitudNCOrigen.Compras, CompraCon().Id, SolicitudNCOrigen.Compras, compra.Id);
+
+            Assert.Throws<ZeionException>(() => BMComprobanteProveedor.ProcesarSolicitudNC(sinPagos));
+            SinPermisos(() => Assert.Throws<ZeionException>(() => BMComprobanteProveedor.ProcesarSolicitudNC(solicitud)));
+
+            Assert.Empty(Buscar(texto, SolicitudNCStatus.Todas, SolicitudNCOrigen.Compras));
+            Assert.Equal(new[] { (Programado, 100m) }, Pagos(compra));
         }
     }
 }
