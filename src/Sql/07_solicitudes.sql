@@ -222,8 +222,9 @@ BEGIN
     LIMIT v_Desde, v_Registros;
 END //
 
--- Links the voucher to the request with the amount P_Monto (NULL: what the request still lacks, up to the
--- voucher's Saldo); a link that exists takes the new amount, its old one going back to the voucher first.
+-- Helper of the Asignar procedures below (no command runs it): links the voucher to the request with the
+-- amount P_Monto (NULL: what the request still lacks, up to the voucher's Saldo) and lowers the voucher's
+-- Saldo by it; a link that exists takes the new amount, its old one going back to the voucher first.
 CREATE PROCEDURE SolicitudesNotasCredito_Vincular(IN P_IdSolicitud INT UNSIGNED, IN P_IdComprobante INT UNSIGNED, IN P_Monto DECIMAL(18,6))
 BEGIN
     DECLARE v_Anterior DECIMAL(18,6) DEFAULT (SELECT SUM(Monto) FROM SolicitudesNotasCreditoComprobantes
