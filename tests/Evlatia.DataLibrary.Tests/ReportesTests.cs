@@ -13,7 +13,7 @@ namespace Evlatia.DataLibrary.Tests
 
         /// <summary>
         /// A supplier's processed purchase of 100 with payments of 60 and 40, a credit-note voucher of 70
-        /// and a request of 60 on the purchase holding the voucher and one line; processing the request
+        /// and a request of 60 on the purchase with one line; processing the request with the voucher
         /// pays the payment of 60.
         /// </summary>
         sealed class Escenario
@@ -39,18 +39,18 @@ namespace Evlatia.DataLibrary.Tests
                 UUID = Unico("u"), Moneda = "MXN", Subtotal = 70, TipoCambio = 1, Total = 70, Version = "4.0" };
             Assert.True(BMComprobanteProveedor.GuardarComprobanteProveedor(e.Nota));
             e.Solicitud = new SolicitudNotaCredito { Fecha = DateTime.Today, IdProveedor = e.Proveedor.Id, Referencia = e.Compra.Id, Origen = SolicitudNCOrigen.Compras,
-                Status = SolicitudNCStatus.Procesamiento, Observaciones = Unico("Sol"), Importe = 60, SaldoADescontarSol = 60, SoportedeCFDI = 70, Comprobante = e.Nota };
+                Status = SolicitudNCStatus.Procesamiento, Observaciones = Unico("Sol"), Importe = 60 };
             Assert.True(BMComprobanteProveedor.GuardarDetalleSolicitud(e.Solicitud, new SolicitudNCDetalle { IdArticulo = 8802, Cantidad = 6, Unitario = 10 }));
+            // The save reloads the request; processing takes 60 of the voucher.
+            (e.Solicitud.Comprobante, e.Solicitud.SaldoADescontarSol, e.Solicitud.SoportedeCFDI) = (e.Nota, 60m, 60m);
             Assert.True(BMComprobanteProveedor.ProcesarSolicitudNC(e.Solicitud));
             return e;
         }
 
-        static readonly Lazy<Escenario> Datos = new Lazy<Escenario>(Nuevo);
-
         [Fact]
         public void FormaDeLaSolicitudConSusLineas()
         {
-            Escenario e = Datos.Value;
+            Escenario e = Nuevo();
             GenPdf2 fila = BMComprobanteProveedor.GenReportedos(e.Solicitud.Id).Single();
             Assert.Equal((e.Solicitud.Id, e.Proveedor.Nombre, e.Solicitud.Observaciones, 60m), (fila.IdSolicitud, fila.Proveedor, fila.Observaciones, fila.Importe));
             Assert.Equal((8802u, 6u, 10m, 60m), (fila.IdArticulo, fila.Cantidad, fila.Unitario, fila.ImporteArticulo));
@@ -60,7 +60,7 @@ namespace Evlatia.DataLibrary.Tests
         [Fact]
         public void AntesDeLaFormaCuentaSusComprobantes()
         {
-            Escenario e = Datos.Value;
+            Escenario e = Nuevo();
             AntesGenPdf2 fila = BMComprobanteProveedor.AntesGenReportedosidcom(e.Solicitud.Id).Single();
             Assert.Equal((e.Solicitud.Id, e.Proveedor.Nombre, 60m), (fila.IdSolicitud, fila.Proveedor, fila.Importe));
             Assert.Equal((1u, 60m, 0m), (fila.Comprobantes, fila.MontoComprobantes, fila.Saldo));
@@ -69,7 +69,7 @@ namespace Evlatia.DataLibrary.Tests
         [Fact]
         public void FormaDeLaSolicitudConSusComprobantes()
         {
-            Escenario e = Datos.Value;
+            Escenario e = Nuevo();
             GenPdf2 fila = BMComprobanteProveedor.GenReportedosidcom(e.Solicitud.Id).Single();
             Assert.Equal((e.Solicitud.Id, e.Proveedor.Nombre), (fila.IdSolicitud, fila.Proveedor));
             Assert.Equal((e.Nota.Id, "NC", e.Nota.Folio, 70m, 60m), (fila.IdComprobante, fila.Serie, fila.Folio, fila.TotalComprobante, fila.Monto));
@@ -78,7 +78,7 @@ namespace Evlatia.DataLibrary.Tests
         [Fact]
         public void SolicitudAplicadaAUnaCompra()
         {
-            Escenario e = Datos.Value;
+            Escenario e = Nuevo();
             GenPdf2 fila = DAComprobanteProveedor.GenReportedosidcomprassolosolicitudaplicada(e.Solicitud.Id, e.Compra.Id).Single();
             Assert.Equal((e.Solicitud.Id, e.Compra.Id, e.Compra.Factura, 100m), (fila.IdSolicitud, fila.IdCompra, fila.Factura, fila.ImporteCompra));
             Assert.Equal((e.Pago.Id, 60m, DateTime.Today), (fila.IdPago, fila.ImportePago, fila.FechaPago.Date));
@@ -88,7 +88,7 @@ namespace Evlatia.DataLibrary.Tests
         [Fact]
         public void FacturasDelProveedorContraSusSolicitudes()
         {
-            Escenario e = Datos.Value;
+            Escenario e = Nuevo();
             GenPdf2reporteVfVp fila = DAComprobanteProveedor.GenReporteFacturasVsolicitudesre(e.Proveedor.Id).Single();
             Assert.Equal((e.Compra.Id, e.Compra.Factura, 100m, 60m), (fila.IdCompra, fila.Factura, fila.ImporteCompra, fila.Pagado));
             Assert.Equal((e.Solicitud.Id, 60m, SolicitudNCStatus.Aplicada), (fila.IdSolicitud, fila.ImporteSolicitud, fila.StatusSolicitud));
@@ -97,7 +97,7 @@ namespace Evlatia.DataLibrary.Tests
         [Fact]
         public void FacturaDelProveedorConTodosSusPagos()
         {
-            Escenario e = Datos.Value;
+            Escenario e = Nuevo();
             GenPdf2reporteVfVp[] filas = DAComprobanteProveedor.GenReporteVariasFacturasdelProveedorre(e.Compra.Id, e.Proveedor.Id).ToArray();
             Assert.Equal(new[] { (e.Pago.Id, 60m, StatusPagoProveedor.Pagado, e.Solicitud.Id), (e.Resto.Id, 40m, StatusPagoProveedor.Programado, 0u) },
                 filas.Select(f => (f.IdPago, f.ImportePago, f.StatusPago, f.IdSolicitud)));
@@ -108,22 +108,27 @@ namespace Evlatia.DataLibrary.Tests
         [Fact]
         public void PagosDelProveedorEntreFechas()
         {
-            Escenario e = Datos.Value;
+            Escenario e = Nuevo();
             ReporteGasT fila = DAComprobanteProveedor.ReporteGasparUno(e.Proveedor.Id, Hoy, Hoy).Single();
             Assert.Equal((e.Pago.Id, e.Compra.Id, e.Compra.Factura, e.Proveedor.Nombre, 60m, StatusPagoProveedor.Pagado), (fila.IdPago, fila.IdCompra, fila.Factura, fila.Proveedor, fila.Importe, fila.Status));
             Assert.Empty(DAComprobanteProveedor.ReporteGasparUno(e.Proveedor.Id, Manana, Manana));
         }
 
         [Fact]
-        public void PagosDeUnaCompraYDeUnPagoYSolicitud()
+        public void PagosDeUnaCompra()
         {
-            Escenario e = Datos.Value;
+            Escenario e = Nuevo();
             ReporteGasTT fila = DAComprobanteProveedor.ReporteGasparDos(e.Proveedor.Id, e.Compra.Id, Hoy, Hoy).Single();
             Assert.Equal((e.Pago.Id, 60m, e.Solicitud.Id, 60m, "NC" + e.Nota.Folio), (fila.IdPago, fila.Importe, fila.IdSolicitud, fila.ImporteSolicitud, fila.FolioCheque));
             Assert.Empty(DAComprobanteProveedor.ReporteGasparDos(e.Proveedor.Id, e.Compra.Id + 1, Hoy, Hoy));
+        }
 
+        [Fact]
+        public void PagosDeUnPagoYSolicitud()
+        {
+            Escenario e = Nuevo();
             Assert.Equal(e.Pago.Id, DAComprobanteProveedor.ReporteGasparTres(e.Proveedor.Id, e.Compra.Id, e.Pago.Id, e.Solicitud.Id, Hoy, Hoy).Single().IdPago);
-            Assert.Empty(DAComprobanteProveedor.ReporteGasparTres(e.Proveedor.Id, e.Compra.Id, e.Resto.Id, e.Solicitud.Id, Hoy, Hoy));
+            Assert.Empty(DAComprobanteProveedor.ReporteGasparTres(e.Proveedor.Id, e.Compra.Id, e.Resto.Id, 0, Hoy, Hoy));
             Assert.Empty(DAComprobanteProveedor.ReporteGasparTres(e.Proveedor.Id, e.Compra.Id, e.Pago.Id, e.Solicitud.Id + 1, Hoy, Hoy));
         }
     }
