@@ -126,7 +126,7 @@ namespace Evlatia.DataLibrary.Data
             comando["P_CveTipoEntrega"] = TipoOrdenCompraHelper.ToString(tipo);
             comando["P_FechaEntregaInicial"] = fechaEntregaInicial;
             comando["P_FechaEntregaFinal"] = fechaEntregaFinal;
-            // status defaults to Normal, so searches that leave it out filter on that status
+            // status defaults to Alta, so searches that leave it out filter on that status
             // rather than on all statuses.
             comando["P_CveStatus"] = StatusOrdenCompraHelper.ToString(status);
             // pagina and registros default to 0. How 0 is treated, whether as no paging or as the
