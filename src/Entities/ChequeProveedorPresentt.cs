@@ -3,7 +3,10 @@ using System.Data;
 
 namespace Evlatia.Entities
 {
-    public class ChequeProveedorPresentt : Entidad
+    /// <summary>
+    /// A cheque as it is presented with its payment.
+    /// </summary>
+    public class ChequeProveedorPresentt : ChequeProveedor
     {
         public ChequeProveedorPresentt()
         {

@@ -5,6 +5,16 @@ namespace Evlatia.Entities
 {
     public class SaldosCompra : Entidad
     {
+        public UInt32 IdCompra { get; set; }
+
+        public Decimal Importe { get; set; }
+
+        public Decimal Pagado { get; set; }
+
+        public Decimal Autorizado { get; set; }
+
+        public Decimal Saldo { get; set; }
+
         public SaldosCompra()
         {
         }

@@ -63,8 +63,9 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal(StatusProcesado.Alta, leida.Status);
             Assert.Equal(new[] { a, b }, leida.Detalles.Select(d => d.IdArticulo));
             Assert.Null(leida.Saldos);
-            Assert.NotNull(BMCompras.ObtenerCompra(compra.Id, true).Saldos);
-            Assert.NotNull(BMCompras.ObtenerSaldoPorCompra(compra.Id));
+            SaldosCompra saldos = BMCompras.ObtenerCompra(compra.Id, true).Saldos;
+            Assert.Equal((compra.Id, 35.246832m, 0m, 35.246832m), (saldos.IdCompra, saldos.Importe, saldos.Pagado, saldos.Saldo));
+            Assert.Equal(35.246832m, BMCompras.ObtenerSaldoPorCompra(compra.Id).Saldo);
             Assert.Null(BMCompras.ObtenerCompra(999999999));
 
             Compra registro = new Compra { Id = compra.Id };

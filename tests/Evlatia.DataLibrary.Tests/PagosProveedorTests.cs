@@ -101,7 +101,7 @@ namespace Evlatia.DataLibrary.Tests
 
             Assert.Contains(BMCompras.ObtenerChequesProveedor("List"), c => c.Id == cheque.Id);
             Assert.Contains(BMCompras.ObtenerChequesProveedor(new ChequeProveedor()), c => c.Id == cheque.Id);
-            Assert.NotNull(BMCompras.ObtenerChequeProveedorPorIdPago(fecha, "CTA-9", folio));
+            Assert.Equal(cheque.Id, BMCompras.ObtenerChequeProveedorPorIdPago(fecha, "CTA-9", folio).Id);
             Assert.Null(BMCompras.ObtenerChequeProveedorPorIdPago(fecha, "CTA-9", folio, Pagado));
             Assert.Null(BMCompras.ObtenerChequeProveedorPorIdPago(fecha.AddDays(1), "CTA-9", folio));
             Assert.NotNull(BMCompras.ObtenerChequeProveedorPorIdPagoprov(fecha.AddDays(-1), fecha, null, null));
@@ -289,7 +289,7 @@ namespace Evlatia.DataLibrary.Tests
                 => BMCompras.ObtenerComprasConPagosAutorizados(0, 0, 0, proveedor, 0, ini, fin, null, null, Nunca, Nunca, Nunca, Nunca, status);
             Compras encontradas = Buscar(compra.IdProveedor, Nunca, Nunca);
             Assert.Equal(new[] { compra.Id }, encontradas.Select(c => c.Id));
-            Assert.NotNull(encontradas[0].Saldos);
+            Assert.Equal((compra.Id, compra.Importe), (encontradas[0].Saldos.IdCompra, encontradas[0].Saldos.Saldo));
             Assert.Single(Buscar(compra.IdProveedor, DateTime.Today, DateTime.Today));
             Assert.Empty(Buscar(compra.IdProveedor, Nunca, Nunca, Pagado));
             Assert.Empty(Buscar(compra.IdProveedor + 1, Nunca, Nunca));
