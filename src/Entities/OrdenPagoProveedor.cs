@@ -3,9 +3,16 @@ using System.Data;
 
 namespace Evlatia.Entities
 {
-    public class OrdenPagoProveedor : Entidad
+    /// <summary>
+    /// A payment order: the cheque or transfer issued for a supplier payment, with what it pays.
+    /// </summary>
+    public class OrdenPagoProveedor : ChequeProveedor
     {
-        public UInt32 Id { get; set; }
+        public UInt32 IdCompra { get; set; }
+
+        public UInt32 IdProveedor { get; set; }
+
+        public Decimal Importe { get; set; }
 
         public OrdenPagoProveedor()
         {

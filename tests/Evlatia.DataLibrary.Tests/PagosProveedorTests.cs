@@ -325,7 +325,8 @@ namespace Evlatia.DataLibrary.Tests
             PagoProveedor pago = NuevoPago(compra.Id, 75, Marzo);
             ChequeProveedor cheque = BMCompras.GuardarChequeProveedor(0, pago.Id, 6, Marzo, "C", Unico("O"), false, "", "", "", Status.Activo);
 
-            Assert.Equal(cheque.Id, DACompras.ObtenerOrdenPagoPorId(cheque.Id).Id);
+            OrdenPagoProveedor orden = DACompras.ObtenerOrdenPagoPorId(cheque.Id);
+            Assert.Equal((cheque.Id, pago.Id, compra.Id, compra.IdProveedor, 75m), (orden.Id, orden.IdPago, orden.IdCompra, orden.IdProveedor, orden.Importe));
             Assert.True(DACompras.ObtenerOrdenPagoPorId(new OrdenPagoProveedor { Id = cheque.Id }));
             Assert.Null(DACompras.ObtenerOrdenPagoPorId(999999999));
             Assert.False(DACompras.ObtenerOrdenPagoPorId(new OrdenPagoProveedor { Id = 999999999 }));
