@@ -4,7 +4,8 @@
 -- ...Guardar: P_Id 0 inserts, otherwise updates that row; P_Id comes back as the saved row's id (0 when
 -- the row to update does not exist) and the procedure ends by selecting that row.
 -- Searches: a 0 id, an empty or NULL text, a date before 1900 and the type 'NINGUNO' mean no filter;
--- P_Registros 0 returns every row, otherwise page P_Pagina (first page 1; 0 taken as 1). Rows by id.
+-- P_Registros 0 or P_Pagina 0 returns every row, otherwise page P_Pagina (first page 1). Dates compare by day.
+-- Rows by id.
 
 DELIMITER //
 
@@ -83,8 +84,8 @@ CREATE PROCEDURE ComprobantesProveedor_Obtener(
     IN P_FechaInicial DATETIME, IN P_FechaFinal DATETIME, IN P_CveStatus VARCHAR(20), IN P_CveTipo VARCHAR(20),
     IN P_FolioInicial INT UNSIGNED, IN P_FolioFinal INT UNSIGNED, IN P_Pagina INT UNSIGNED, IN P_Registros INT UNSIGNED)
 BEGIN
-    DECLARE v_Registros BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0, 18446744073709551615, P_Registros);
-    DECLARE v_Desde BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0, 0, (GREATEST(IFNULL(P_Pagina, 0), 1) - 1) * P_Registros);
+    DECLARE v_Registros BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0 OR IFNULL(P_Pagina, 0) = 0, 18446744073709551615, P_Registros);
+    DECLARE v_Desde BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0 OR IFNULL(P_Pagina, 0) = 0, 0, (P_Pagina - 1) * P_Registros);
     SELECT * FROM ComprobantesProveedor
     WHERE (IFNULL(P_IdCompra, 0) = 0 OR IdCompra = P_IdCompra)
       AND (IFNULL(P_Emisor, '') = '' OR Emisor LIKE CONCAT('%', P_Emisor, '%'))
@@ -94,8 +95,8 @@ BEGIN
       AND (IFNULL(P_Relacionado, '') = '' OR Relacionado LIKE CONCAT('%', P_Relacionado, '%'))
       AND (IFNULL(P_Moneda, '') = '' OR Moneda LIKE CONCAT('%', P_Moneda, '%'))
       AND (IFNULL(P_Version, '') = '' OR Version LIKE CONCAT('%', P_Version, '%'))
-      AND (IFNULL(P_FechaInicial, '0001-01-01') < '1900-01-01' OR Fecha >= P_FechaInicial)
-      AND (IFNULL(P_FechaFinal, '0001-01-01') < '1900-01-01' OR Fecha <= P_FechaFinal)
+      AND (IFNULL(P_FechaInicial, '0001-01-01') < '1900-01-01' OR DATE(Fecha) >= DATE(P_FechaInicial))
+      AND (IFNULL(P_FechaFinal, '0001-01-01') < '1900-01-01' OR DATE(Fecha) <= DATE(P_FechaFinal))
       AND (IFNULL(P_CveStatus, '') = '' OR Status = P_CveStatus)
       AND (IFNULL(P_CveTipo, 'NINGUNO') = 'NINGUNO' OR Tipo = P_CveTipo)
       AND (IFNULL(P_FolioInicial, 0) = 0 OR Id >= P_FolioInicial)
@@ -152,8 +153,8 @@ END //
 CREATE PROCEDURE ComprobantesProveedor_Obtenerportipoyfecha(IN P_fechaini DATETIME, IN P_fechafin DATETIME, IN P_CveTipo VARCHAR(20))
 BEGIN
     SELECT * FROM ComprobantesProveedor
-    WHERE (IFNULL(P_fechaini, '0001-01-01') < '1900-01-01' OR Fecha >= P_fechaini)
-      AND (IFNULL(P_fechafin, '0001-01-01') < '1900-01-01' OR Fecha <= P_fechafin)
+    WHERE (IFNULL(P_fechaini, '0001-01-01') < '1900-01-01' OR DATE(Fecha) >= DATE(P_fechaini))
+      AND (IFNULL(P_fechafin, '0001-01-01') < '1900-01-01' OR DATE(Fecha) <= DATE(P_fechafin))
       AND (IFNULL(P_CveTipo, 'NINGUNO') = 'NINGUNO' OR Tipo = P_CveTipo)
     ORDER BY Id;
 END //

@@ -209,10 +209,12 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal(new[] { uno.Id, dos.Id, tres.Id }, PorUUID(uuid).Select(c => c.Id));
             Assert.Equal(new[] { uno.Id }, BMComprobanteProveedor.ObtenerComprobantesProveedor(compra, "EMI", f, f, "A", "F", uuid, null, "MX", "4", StatusComprobanteProveedor.Pendiente).Select(c => c.Id));
             Assert.Equal(new[] { tres.Id }, BMComprobanteProveedor.ObtenerComprobantesProveedor(0, null, DateTime.MinValue, DateTime.MinValue, null, null, uuid, null, null, null, StatusComprobanteProveedor.Pendiente, TipoComprobanteProveedor.Egreso).Select(c => c.Id));
-            Assert.Empty(BMComprobanteProveedor.ObtenerComprobantesProveedor(0, null, f.AddSeconds(1), DateTime.MinValue, null, null, uuid, null, null, null, StatusComprobanteProveedor.Pendiente, TipoComprobanteProveedor.Ninguno));
+            Assert.Empty(BMComprobanteProveedor.ObtenerComprobantesProveedor(0, null, f.AddDays(1), DateTime.MinValue, null, null, uuid, null, null, null, StatusComprobanteProveedor.Pendiente, TipoComprobanteProveedor.Ninguno));
+            Assert.Equal(3, BMComprobanteProveedor.ObtenerComprobantesProveedor(0, null, f.Date, f.Date, null, null, uuid, null, null, null, StatusComprobanteProveedor.Pendiente, TipoComprobanteProveedor.Ninguno).Count);
             Assert.Empty(BMComprobanteProveedor.ObtenerComprobantesProveedor(0, null, DateTime.MinValue, DateTime.MinValue, null, null, uuid, null, null, null));
             Assert.Equal(new[] { dos.Id }, BMComprobanteProveedor.ObtenerComprobantesProveedor(0, null, DateTime.MinValue, DateTime.MinValue, null, null, uuid, null, null, null, StatusComprobanteProveedor.Pendiente, TipoComprobanteProveedor.Ninguno, dos.Id, tres.Id, 1, 1).Select(c => c.Id));
             Assert.Equal(new[] { tres.Id }, BMComprobanteProveedor.ObtenerComprobantesProveedor(0, null, DateTime.MinValue, DateTime.MinValue, null, null, uuid, null, null, null, StatusComprobanteProveedor.Pendiente, TipoComprobanteProveedor.Ninguno, 0, 0, 2, 2).Select(c => c.Id));
+            Assert.Equal(3, BMComprobanteProveedor.ObtenerComprobantesProveedor(0, null, DateTime.MinValue, DateTime.MinValue, null, null, uuid, null, null, null, StatusComprobanteProveedor.Pendiente, TipoComprobanteProveedor.Ninguno, 0, 0, 0, 2).Count);
         }
 
         [Fact]
@@ -263,7 +265,7 @@ namespace Evlatia.DataLibrary.Tests
 
             DateTime f = factura.Fecha;
             Assert.Equal(new[] { factura.Id }, BMComprobanteProveedor.ComprobantesProveedorObtenerportipoyfecha(f, f, TipoComprobanteProveedor.Ingreso).Select(c => c.Id));
-            Assert.Equal(new[] { factura.Id, nota.Id }, BMComprobanteProveedor.ComprobantesProveedorObtenerportipoyfecha(f.AddSeconds(-1), f.AddSeconds(1), TipoComprobanteProveedor.Ninguno).Select(c => c.Id));
+            Assert.Equal(new[] { factura.Id, nota.Id }, BMComprobanteProveedor.ComprobantesProveedorObtenerportipoyfecha(f.Date, f.Date, TipoComprobanteProveedor.Ninguno).Select(c => c.Id));
             Assert.Equal(new[] { nota.Id }, DAComprobanteProveedor.ComprobantesProveedorObtenerrelacionados((int)factura.Id).Select(c => c.Id));
             Assert.Empty(DAComprobanteProveedor.ComprobantesProveedorObtenerrelacionados((int)nota.Id));
         }
