@@ -1371,7 +1371,7 @@ namespace Evlatia.DataLibrary
 
         /// <summary>
         /// Aplica pago(s) (abono(s), de una compra por su importe,
-        /// con nota de crédito aplicada o sin ella, bajo una transacción nueva.
+        /// con nota de crédito aplicada o sin ella, bajo la transacción indicada o una nueva.
         /// </summary>
         /// <param name="idCompra">Id de la compra objetivo</param>
         /// <param name="origen">[TABLE CAJA] Determina que pagos se obtendrán (los de caja o los registrados en las compras).</param>
@@ -1381,8 +1381,8 @@ namespace Evlatia.DataLibrary
         /// <param name="notaCredito">Comprobante tipo nota de crédito (solo provee información de las notas de compras).</param>
         /// <param name="cheque">Cheque proveedor.</param>
         /// <param name="factura">Factura de referencia para las cajas.</param>
-        /// <param name="conexion">Conexión (no utilizada)</param>
-        /// <param name="transaccion">Transacción (no utilizada)</param>
+        /// <param name="conexion">Conexión que se requiere utilizar para la operación.</param>
+        /// <param name="transaccion">Transacción que se requiere utilizar para la operación.</param>
         /// <returns>Pagos que fueron aplicados.</returns>
         /// <exception cref="Zeion.Exceptions.ZeionException" />
         /// <exception cref="Zeion.Exceptions.ZeionArgumentNullException" />
@@ -1402,7 +1402,7 @@ namespace Evlatia.DataLibrary
             Compra compra;
             PagosProveedor pagos;
 
-            using (Zeion.Data.Wrappers.ConnectionWrapper cnx = new Zeion.Data.Wrappers.ConnectionWrapper(Configuration.Globales.ConnectionString))
+            using (Zeion.Data.Wrappers.ConnectionWrapper cnx = new Zeion.Data.Wrappers.ConnectionWrapper(Configuration.Globales.ConnectionString, conexion ?? transaccion?.Connection))
             {
                 System.Data.Common.DbConnection conn = cnx.Connection;
 
@@ -1477,10 +1477,10 @@ namespace Evlatia.DataLibrary
                 }
             }
 
-            // Every write in this block shares one transaction. An exception from any payment,
-            // cheque or remainder insert ends the using block without Commit, so none of these
-            // payments is stored.
-            using (Zeion.Data.Wrappers.TransactionWrapper t = new Zeion.Data.Wrappers.TransactionWrapper(Configuration.Globales.ConnectionString))
+            // Every write in this block shares one transaction, the caller's when given. An exception
+            // from any payment, cheque or remainder insert ends the using block without Commit, so
+            // none of these payments is stored.
+            using (Zeion.Data.Wrappers.TransactionWrapper t = new Zeion.Data.Wrappers.TransactionWrapper(Configuration.Globales.ConnectionString, conexion, transaccion))
             {
                 System.Data.Common.DbConnection conn = t.Connection;
                 System.Data.Common.DbTransaction trans = t.Transaction;

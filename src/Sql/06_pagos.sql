@@ -123,7 +123,8 @@ BEGIN
 END //
 
 -- A new payment without a status (or 'DESCONOCIDO') is scheduled ('PROGRAMADO'); a missing due date is
--- the scheduled date; a payment saved as cancelled gets its cancellation date.
+-- the scheduled date; a payment saved as cancelled gets its cancellation date, one added as authorized
+-- ('AUTORIZADO', such as the rest of a split authorized payment) is authorized for its whole amount.
 CREATE PROCEDURE PagosProveedor_Guardar(
     INOUT P_Id INT UNSIGNED, IN P_IdCompra INT UNSIGNED, IN P_IdReferencia INT UNSIGNED, IN P_IdComprobante INT UNSIGNED,
     IN P_FechaProgramada DATETIME, IN P_Importe DECIMAL(18,6), IN P_IdMetodoPago INT UNSIGNED,
@@ -135,9 +136,10 @@ BEGIN
     END IF;
     IF IFNULL(P_Id, 0) = 0 THEN
         INSERT INTO PagosProveedor (IdCompra, IdReferencia, IdComprobante, FechaProgramada, Vencimiento, Importe,
-            IdMetodoPago, Observaciones, Tipo, Status, FechaCancelacion, CreadoPor, ModificadoPor)
+            ImporteAutorizado, IdMetodoPago, Observaciones, Tipo, Status, FechaCancelacion, CreadoPor, ModificadoPor)
         VALUES (IFNULL(P_IdCompra, 0), IFNULL(P_IdReferencia, 0), IFNULL(P_IdComprobante, 0), P_FechaProgramada,
-            IFNULL(P_Vencimiento, P_FechaProgramada), IFNULL(P_Importe, 0), IFNULL(P_IdMetodoPago, 0),
+            IFNULL(P_Vencimiento, P_FechaProgramada), IFNULL(P_Importe, 0),
+            IF(P_CveStatus = 'AUTORIZADO', IFNULL(P_Importe, 0), 0), IFNULL(P_IdMetodoPago, 0),
             IFNULL(P_Observaciones, ''), IFNULL(P_CveTipo, 'NINGUNO'),
             IF(IFNULL(P_CveStatus, 'DESCONOCIDO') = 'DESCONOCIDO', 'PROGRAMADO', P_CveStatus),
             IF(P_CveStatus = 'CANCELADO', NOW(), NULL), IFNULL(P_IdUsuario, 0), IFNULL(P_IdUsuario, 0));

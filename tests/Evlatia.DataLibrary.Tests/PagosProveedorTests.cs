@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Evlatia.DataLibrary.Configuration;
 using Evlatia.DataLibrary.Data;
 using Evlatia.Entities;
 using Xunit;
+using Zeion.Data.Wrappers;
 using Zeion.Exceptions;
 
 namespace Evlatia.DataLibrary.Tests
@@ -32,6 +34,8 @@ namespace Evlatia.DataLibrary.Tests
         static PagoProveedor Leer(UInt32 id) => BMCompras.ObtenerPagoProveedorPorId(id);
 
         static UInt32[] Ids(IEnumerable<PagoProveedor> pagos) => pagos.Select(p => p.Id).ToArray();
+
+        static Decimal SaldoAutorizado(Compra compra) => BMCompras.ObtenerComprasConPagosAutorizados(compra.Id, compra.Id, 0, 0, 0, Nunca, Nunca, null, null, Nunca, Nunca, Nunca, Nunca).Single().Saldos.Autorizado;
 
         [Fact]
         public void GuardarObtenerEInsertarPago()
@@ -167,6 +171,7 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal((pago.Id, cheque.Folio), (BMCompras.ObtenerChequeProveedorPorId(cheque.Id).IdPago, BMCompras.ObtenerChequeProveedorPorId(cheque.Id).Folio));
             PagoProveedor resto = BMCompras.ObtenerPagosProveedorPorCompra(compra.Id).Single(p => p.Id != pago.Id);
             Assert.Equal((300m, Autorizado, Marzo), (resto.Importe, resto.Status, resto.FechaProgramada));
+            Assert.Equal(300m, SaldoAutorizado(compra));
 
             // A paid payment comes back unchanged.
             Assert.Equal((Pagado, 200m), (BMCompras.AplicarPagoProveedor(pago.Id, 1, 0, 50).Status, Leer(pago.Id).Importe));
@@ -245,6 +250,14 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal(new[] { pronto.Id, tarde.Id }, cheques.Select(c => c.IdPago));
             Assert.All(cheques, c => Assert.Equal(("Nc pendiente", solicitud.ToString()), (c.Folio, c.Cuenta)));
 
+            // Applied in the caller's transaction, the payments go back with its rollback.
+            Compra otra = NuevaCompra();
+            PagoProveedor unico = NuevoPago(otra.Id, 120, Marzo);
+            using (TransactionWrapper t = new TransactionWrapper(Globales.ConnectionString))
+                Assert.Equal(2, BMCompras.AplicarPagoProveedorPorImporte(otra.Id, SolicitudNCOrigen.Compras, solicitud, 4, 100, conexion: t.Connection, transaccion: t.Transaction).Count);
+            Assert.Equal(new[] { unico.Id }, Ids(BMCompras.ObtenerPagosProveedorPorCompra(otra.Id)));
+            Assert.Equal((Programado, 120m), (Leer(unico.Id).Status, Leer(unico.Id).Importe));
+
             // The purchase must exist, be finalized and not be cancelled.
             Compra cancelada = NuevaCompra();
             Assert.True(BMCompras.CancelarCompra(cancelada.Id));
@@ -268,6 +281,7 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal((Autorizado, Programado), (Leer(futuro.Id).Status, Leer(programado.Id).Status));
             PagoProveedor resto = BMCompras.ObtenerPagosProveedorPorCompra(a.Id).Single(p => p.Id > b1.Id);
             Assert.Equal((50m, Autorizado, a1.FechaProgramada), (resto.Importe, resto.Status, resto.Vencimiento));
+            Assert.Equal(110m, SaldoAutorizado(a));
             Assert.Equal(new[] { b1.Id, a1.Id }, BMCompras.ObtenerChequesProveedor("List").Where(c => c.Folio == cheque.Folio).Select(c => c.IdPago));
 
             // A failure anywhere rolls the whole batch back.

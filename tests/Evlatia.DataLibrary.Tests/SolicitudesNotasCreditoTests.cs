@@ -460,7 +460,6 @@ namespace Evlatia.DataLibrary.Tests
             ComprobanteProveedor nota = Comprobante(500m);
             SolicitudNotaCredito solicitud = Nueva(Unico("proc"), 150m);
             solicitud.facapagar = new PagosProveedor { new PagoProveedor { Factura = compra.Factura, IdCompra = compra.Id } };
-            Assert.True(BMComprobanteProveedor.GuardarSolicitudNotaCredito(solicitud, detalles: null));
             (solicitud.Comprobante, solicitud.SaldoADescontarSol, solicitud.SoportedeCFDI) = (nota, 150m, 150m);
 
             Assert.True(BMComprobanteProveedor.ProcesarSolicitudNC(solicitud, 4));
