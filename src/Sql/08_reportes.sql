@@ -124,14 +124,15 @@ BEGIN
 END //
 
 -- The same payments narrowed to a purchase, a payment and the request that paid them, each with
--- that request and the folio of its cheque.
+-- that request and the folio of its cheque (the request's cheque when a request paid it).
 CREATE PROCEDURE Reportes_PagosGasTres(
     IN P_IdProveedor INT UNSIGNED, IN P_IdCompras INT UNSIGNED, IN P_IdPagoProveedor INT UNSIGNED,
     IN P_IdSSol INT UNSIGNED, IN P_Fecha1 VARCHAR(30), IN P_Fecha2 VARCHAR(30))
 BEGIN
     SELECT r.*, s.Importe AS ImporteSolicitud,
            (SELECT ch.Folio FROM ChequesProveedor ch
-            WHERE ch.IdPago = r.IdPago AND ch.Cuenta = CAST(r.IdSolicitud AS CHAR) AND ch.Status <> 'CANCELADO'
+            WHERE ch.IdPago = r.IdPago AND (r.IdSolicitud IS NULL OR ch.Cuenta = CAST(r.IdSolicitud AS CHAR))
+              AND ch.Status <> 'CANCELADO'
             ORDER BY ch.Id DESC LIMIT 1) AS FolioCheque
     FROM (SELECT pg.Id AS IdPago, pg.IdCompra, co.Factura, co.IdProveedor, p.Nombre AS Proveedor,
                  pg.FechaProgramada, pg.FechaPago, pg.Importe, pg.IdMetodoPago, pg.Status,

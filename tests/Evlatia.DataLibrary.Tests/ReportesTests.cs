@@ -118,8 +118,12 @@ namespace Evlatia.DataLibrary.Tests
         public void PagosDeUnaCompra()
         {
             Escenario e = Nuevo();
-            ReporteGasTT fila = DAComprobanteProveedor.ReporteGasparDos(e.Proveedor.Id, e.Compra.Id, Hoy, Hoy).Single();
-            Assert.Equal((e.Pago.Id, 60m, e.Solicitud.Id, 60m, "NC" + e.Nota.Folio), (fila.IdPago, fila.Importe, fila.IdSolicitud, fila.ImporteSolicitud, fila.FolioCheque));
+            ChequeProveedor cheque = new ChequeProveedor { IdBanco = 1, Folio = Unico("CH"), Fecha = DateTime.Today };
+            BMCompras.AplicarPagoProveedor(e.Resto.Id, 2, 0, 40, cheque);
+            ReporteGasTT[] filas = DAComprobanteProveedor.ReporteGasparDos(e.Proveedor.Id, e.Compra.Id, Hoy, Hoy).ToArray();
+            Assert.Equal((e.Pago.Id, 60m, e.Solicitud.Id, 60m), (filas[0].IdPago, filas[0].Importe, filas[0].IdSolicitud, filas[0].ImporteSolicitud));
+            Assert.Equal(new[] { (e.Pago.Id, "NC" + e.Nota.Folio), (e.Resto.Id, cheque.Folio) }, filas.Select(f => (f.IdPago, f.FolioCheque)));
+            Assert.Equal(cheque.Folio, DAComprobanteProveedor.ReporteGasparTres(e.Proveedor.Id, e.Compra.Id, e.Resto.Id, 0, Hoy, Hoy).Single().FolioCheque);
             Assert.Empty(DAComprobanteProveedor.ReporteGasparDos(e.Proveedor.Id, e.Compra.Id + 1, Hoy, Hoy));
         }
 
