@@ -3,7 +3,8 @@
 -- A request holds several vouchers (SolicitudesNotasCreditoComprobantes), each link with the amount taken
 -- from that voucher: assigning lowers the voucher's Saldo by that amount, a "Baja" removes the link and gives
 -- the amount back. Searches: a 0 id, an empty or NULL text, a date before 1900 and the 'TODAS' status mean
--- no filter; P_Registros 0 returns every row, otherwise page P_Pagina (first page 1; 0 taken as 1).
+-- no filter; P_Registros 0 or P_Pagina 0 returns every row, otherwise page P_Pagina (first page 1). Dates
+-- compare by day.
 
 DELIMITER //
 
@@ -69,11 +70,11 @@ CREATE PROCEDURE SolicitudesNotasCredito_ObtenerUltimate(
     IN P_PctImpuesto DECIMAL(18,6), IN P_CveOrigen VARCHAR(20), IN P_CveStatus VARCHAR(20),
     IN P_FolioInicial INT UNSIGNED, IN P_FolioFinal INT UNSIGNED, IN P_Pagina INT UNSIGNED, IN P_Registros INT UNSIGNED)
 BEGIN
-    DECLARE v_Registros BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0, 18446744073709551615, P_Registros);
-    DECLARE v_Desde BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0, 0, (GREATEST(IFNULL(P_Pagina, 0), 1) - 1) * P_Registros);
+    DECLARE v_Registros BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0 OR IFNULL(P_Pagina, 0) = 0, 18446744073709551615, P_Registros);
+    DECLARE v_Desde BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0 OR IFNULL(P_Pagina, 0) = 0, 0, (P_Pagina - 1) * P_Registros);
     SELECT s.* FROM SolicitudesNotasCredito s
-    WHERE (IFNULL(P_FechaInicial, '0001-01-01') < '1900-01-01' OR s.Fecha >= P_FechaInicial)
-      AND (IFNULL(P_FechaFinal, '0001-01-01') < '1900-01-01' OR s.Fecha <= P_FechaFinal)
+    WHERE (IFNULL(P_FechaInicial, '0001-01-01') < '1900-01-01' OR DATE(s.Fecha) >= DATE(P_FechaInicial))
+      AND (IFNULL(P_FechaFinal, '0001-01-01') < '1900-01-01' OR DATE(s.Fecha) <= DATE(P_FechaFinal))
       AND (IFNULL(P_IdOrigen, 0) = 0 OR s.IdOrigen = P_IdOrigen)
       AND (IFNULL(P_IdOrden, 0) = 0 OR s.IdOrden = P_IdOrden)
       AND (IFNULL(P_Factura, '') = '' OR EXISTS (SELECT 1 FROM SolicitudesNotasCreditofacturas f
@@ -215,8 +216,8 @@ END //
 -- The voucher to detach (0: every voucher).
 CREATE PROCEDURE ComprobantesProveedor_ObtenerCFDIUltimate(IN P_CfdiBorrar INT UNSIGNED, IN P_Pagina INT UNSIGNED, IN P_Registros INT UNSIGNED)
 BEGIN
-    DECLARE v_Registros BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0, 18446744073709551615, P_Registros);
-    DECLARE v_Desde BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0, 0, (GREATEST(IFNULL(P_Pagina, 0), 1) - 1) * P_Registros);
+    DECLARE v_Registros BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0 OR IFNULL(P_Pagina, 0) = 0, 18446744073709551615, P_Registros);
+    DECLARE v_Desde BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0 OR IFNULL(P_Pagina, 0) = 0, 0, (P_Pagina - 1) * P_Registros);
     SELECT * FROM ComprobantesProveedor WHERE IFNULL(P_CfdiBorrar, 0) = 0 OR Id = P_CfdiBorrar
     ORDER BY Id
     LIMIT v_Desde, v_Registros;
@@ -289,8 +290,8 @@ END //
 -- The voucher links of a request, each row with the request's number of links (Total).
 CREATE PROCEDURE SolicitudesNotasCredito_ObtenernumerototalUltimate(IN P_IdSolicitud INT UNSIGNED, IN P_Pagina INT UNSIGNED, IN P_Registros INT UNSIGNED)
 BEGIN
-    DECLARE v_Registros BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0, 18446744073709551615, P_Registros);
-    DECLARE v_Desde BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0, 0, (GREATEST(IFNULL(P_Pagina, 0), 1) - 1) * P_Registros);
+    DECLARE v_Registros BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0 OR IFNULL(P_Pagina, 0) = 0, 18446744073709551615, P_Registros);
+    DECLARE v_Desde BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0 OR IFNULL(P_Pagina, 0) = 0, 0, (P_Pagina - 1) * P_Registros);
     SELECT l.IdSolicitud, l.IdComprobante, l.Monto, COUNT(*) OVER () AS Total
     FROM SolicitudesNotasCreditoComprobantes l WHERE l.IdSolicitud = P_IdSolicitud
     ORDER BY l.Id
@@ -300,8 +301,8 @@ END //
 -- The request links of a voucher, each row with the voucher's number of links (Total).
 CREATE PROCEDURE ComprobantesSol_ObtenernumerototalUltimate(IN P_IdComprobante INT UNSIGNED, IN P_Pagina INT UNSIGNED, IN P_Registros INT UNSIGNED)
 BEGIN
-    DECLARE v_Registros BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0, 18446744073709551615, P_Registros);
-    DECLARE v_Desde BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0, 0, (GREATEST(IFNULL(P_Pagina, 0), 1) - 1) * P_Registros);
+    DECLARE v_Registros BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0 OR IFNULL(P_Pagina, 0) = 0, 18446744073709551615, P_Registros);
+    DECLARE v_Desde BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0 OR IFNULL(P_Pagina, 0) = 0, 0, (P_Pagina - 1) * P_Registros);
     SELECT l.IdSolicitud, l.IdComprobante, l.Monto, COUNT(*) OVER () AS Total
     FROM SolicitudesNotasCreditoComprobantes l WHERE l.IdComprobante = P_IdComprobante
     ORDER BY l.Id
@@ -314,8 +315,8 @@ CREATE PROCEDURE SolicitudesNotasCredito_ObtenercfdiQUEQUITAVERSIONDOSUltimate(
     IN P_IdSolicitud INT UNSIGNED, IN P_IdProveedor INT UNSIGNED, IN P_IdComp INT UNSIGNED, IN P_Pagina INT UNSIGNED,
     IN P_Registros INT UNSIGNED)
 BEGIN
-    DECLARE v_Registros BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0, 18446744073709551615, P_Registros);
-    DECLARE v_Desde BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0, 0, (GREATEST(IFNULL(P_Pagina, 0), 1) - 1) * P_Registros);
+    DECLARE v_Registros BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0 OR IFNULL(P_Pagina, 0) = 0, 18446744073709551615, P_Registros);
+    DECLARE v_Desde BIGINT UNSIGNED DEFAULT IF(IFNULL(P_Registros, 0) = 0 OR IFNULL(P_Pagina, 0) = 0, 0, (P_Pagina - 1) * P_Registros);
     SELECT l.IdSolicitud, l.IdComprobante, s.IdProveedor, l.Monto, c.UUID, c.Saldo
     FROM SolicitudesNotasCreditoComprobantes l
     JOIN SolicitudesNotasCredito s ON s.Id = l.IdSolicitud

@@ -23,7 +23,7 @@ namespace Evlatia.DataLibrary.Tests
         {
             return new SolicitudNotaCredito
             {
-                Fecha = new DateTime(2026, 3, 15), IdProveedor = IdNuevo(), Referencia = IdNuevo(),
+                Fecha = new DateTime(2026, 3, 15, 16, 20, 0), IdProveedor = IdNuevo(), Referencia = IdNuevo(),
                 TotalArticulos = 2, Observaciones = observaciones, PorcentajeImpuesto = 0.16m, Impuesto = importe - importe / 1.16m,
                 Importe = importe, Origen = SolicitudNCOrigen.Proveedores, Status = SolicitudNCStatus.Procesamiento
             };
@@ -195,8 +195,9 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal(new[] { uno.Id, dos.Id, tres.Id }, Buscar(texto).Select(s => s.Id));
             Assert.Equal(new[] { uno.Id, dos.Id }, Buscar(texto, SolicitudNCStatus.Procesamiento).Select(s => s.Id));
             Assert.Equal(new[] { dos.Id }, Buscar(texto, SolicitudNCStatus.Todas, SolicitudNCOrigen.Proveedores, 2, 1).Select(s => s.Id));
+            Assert.Equal(3, Buscar(texto, SolicitudNCStatus.Todas, SolicitudNCOrigen.Proveedores, 0, 1).Count);
             Assert.Empty(Buscar(texto, SolicitudNCStatus.Todas, SolicitudNCOrigen.Servicio));
-            Assert.Equal(new[] { uno.Id }, BMComprobanteProveedor.ObtenerSolicitudesNC(new DateTime(2026, 3, 1), new DateTime(2026, 3, 31),
+            Assert.Equal(new[] { uno.Id }, BMComprobanteProveedor.ObtenerSolicitudesNC(new DateTime(2026, 3, 15), new DateTime(2026, 3, 15),
                 DateTime.MinValue, DateTime.MinValue, 0, 0, "FB-" + texto, null, null, uno.IdProveedor, uno.Referencia, texto, 0.16m,
                 SolicitudNCOrigen.Proveedores, SolicitudNCStatus.Procesamiento, uno.Id, uno.Id).Select(s => s.Id));
             Assert.Empty(BMComprobanteProveedor.ObtenerSolicitudesNC(new DateTime(2026, 4, 1), DateTime.MinValue, DateTime.MinValue,
@@ -318,6 +319,8 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal(116m, BMComprobanteProveedor.ObtenerSolicitudNCPorId(tres.Id).SaldoADescontarSol);
             SolicitudLammarrowsTotal segunda = Assert.Single(BMComprobanteProveedor.consultadesolicitud(tres.Id, 2, 1));
             Assert.Equal((b.Id, 3u), (segunda.IdComprobante, segunda.Total));
+            Assert.Equal(3, BMComprobanteProveedor.consultadesolicitud(tres.Id, 0, 1).Count);
+            Assert.Equal(2, BMComprobanteProveedor.consultadeltotalrowsCFDI(grande.Id, 0, 1).Count);
         }
 
         [Fact]
@@ -331,6 +334,8 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal(new[] { a.Id, b.Id }, todas.Select(l => l.IdComprobante));
             Assert.Equal(new[] { 0m, 434m }, todas.Select(l => l.Saldo));
             Assert.Equal(new[] { b.Id }, BMComprobanteProveedor.consultasolocitudquetienevariasCFDI(solicitud.Id, 0, 2, 1).Select(l => l.IdComprobante));
+            Assert.Equal(2, BMComprobanteProveedor.consultasolocitudquetienevariasCFDI(solicitud.Id, 0, 0, 1).Count);
+            Assert.True(DAComprobanteProveedor.CFDIbus(0, 0, 1).Count >= 2);
             Assert.Empty(BMComprobanteProveedor.consultasolocitudquetienevariasCFDI(solicitud.Id, solicitud.IdProveedor + 1));
             SolicitudCFDI deB = Assert.Single(BMComprobanteProveedor.consultaCFDI(solicitud.Id, 0, b.Id));
             Assert.Equal((66m, b.UUID), (deB.Monto, deB.UUID));
