@@ -778,10 +778,9 @@ namespace Evlatia.DataLibrary
         {
             compra.ModificadoPor = Privilegios.ValidarPermiso(Privilegios.PERMISO_GENERAR_COMPRA);
 
-            // With no lines the purchase is saved without a transaction, even when the caller
-            // passed one.
+            // With no lines only the purchase is saved, in the caller's transaction when one is given.
             if (compra.Detalles == null || compra.Detalles.Count < 1)
-                return Data.DACompras.GuardarCompra(compra);
+                return Data.DACompras.GuardarCompra(compra, transaccion?.Connection, transaccion);
 
             Decimal impuestos = 0;
             Decimal importe = 0;

@@ -93,7 +93,7 @@ namespace Evlatia.DataLibrary.Data
                     registro.Comprobante = DAComprobanteProveedor.ObtenerComprobantePorCompra(registro.Id, cnn.Connection);
                 }
 
-                if (saldos)
+                if (saldos && result)
                     registro.Saldos = ObtenerSaldoPorCompra(registro.Id, cnn.Connection);
             }
             return result;
@@ -573,7 +573,7 @@ namespace Evlatia.DataLibrary.Data
 
             using (AutoCommitTransactionWrapper cnn = new AutoCommitTransactionWrapper(DAGlobal.ConnectionString, conexion, transaccion))
             {
-                registro.Id = c.GetUInt(DAGlobal.ConnectionString, "P_Id", conexion, transaccion);
+                registro.Id = c.GetUInt(cnn, "P_Id");
 
                 if (registro.Id != 0)
                     return ObtenerDetalle(registro, cnn.Connection);

@@ -609,11 +609,11 @@ namespace Evlatia.DataLibrary.Data
 
             if (registro != null)
             {
-                // These child reads do not receive the conexion argument, so each opens its own
-                // connection from Globales.ConnectionString.
-                registro.Detalle = ObtenerSolicitudesNCDetallesPorSolicitud(registro.Id);
-                registro.Comprobante = ObtenerComprobantePorSolicitud(registro.Id);
-                registro.facaplicadas = ObtenerfacturasnotasdecreditoPoridSolicitud(registro.Id);
+                // The children are read over the caller's connection, so a save in an open
+                // transaction sees its own uncommitted rows.
+                registro.Detalle = ObtenerSolicitudesNCDetallesPorSolicitud(registro.Id, conexion);
+                registro.Comprobante = ObtenerComprobantePorSolicitud(registro.Id, conexion);
+                registro.facaplicadas = ObtenerfacturasnotasdecreditoPoridSolicitud(registro.Id, conexion);
             }
 
             return registro;
@@ -642,9 +642,9 @@ namespace Evlatia.DataLibrary.Data
 
             if (resultado)
             {
-                registro.Detalle = ObtenerSolicitudesNCDetallesPorSolicitud(registro.Id);
-                registro.Comprobante = ObtenerComprobantePorSolicitud(registro.Id);
-                registro.facaplicadas = ObtenerfacturasnotasdecreditoPoridSolicitud(registro.Id);
+                registro.Detalle = ObtenerSolicitudesNCDetallesPorSolicitud(registro.Id, conexion);
+                registro.Comprobante = ObtenerComprobantePorSolicitud(registro.Id, conexion);
+                registro.facaplicadas = ObtenerfacturasnotasdecreditoPoridSolicitud(registro.Id, conexion);
             }
 
             return resultado;
