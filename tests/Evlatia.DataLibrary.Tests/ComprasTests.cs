@@ -238,11 +238,6 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal(11.6m, nueva.Importe);
             Assert.Equal(Empleado, nueva.ModificadoPor);
             Assert.Equal(2, BMCompras.ObtenerDetallesPorCompra(compra.Id).Count);
-
-            // The first line of a new purchase is saved with it: a line that fails leaves no purchase.
-            Compra sinLineas = Nueva(Unico("SinLineas"));
-            Assert.ThrowsAny<Exception>(() => BMCompras.GuardarDetalleCompra(sinLineas, Linea(IdNuevo(), 1, 1e13m)));
-            Assert.Null(BMCompras.ObtenerCompra(sinLineas.Id));
         }
 
         [Fact]

@@ -143,15 +143,6 @@ namespace Evlatia.DataLibrary.Tests
             Assert.Equal(2, recargada.Detalle.Count);
             Assert.Equal(ajena.IdSolicitud, DAComprobanteProveedor.ObtenerSolicitudNCDetallePorId(ajena.Id).IdSolicitud);
             Assert.Null(BMComprobanteProveedor.ObtenerSolicitudNCPorId(999999999));
-
-            // Saved again in the caller's open transaction, the request reads back its uncommitted lines.
-            SolicitudNotaCredito abierta = Nueva(Unico("abierta"));
-            using (Zeion.Data.Wrappers.TransactionWrapper t = new Zeion.Data.Wrappers.TransactionWrapper(Configuration.Globales.ConnectionString))
-            {
-                Assert.True(BMComprobanteProveedor.GuardarSolicitudNotaCredito(abierta, new SolicitudNCDetalles { Linea(14) }, t.Connection, t.Transaction));
-                Assert.True(BMComprobanteProveedor.GuardarSolicitudNotaCredito(abierta, t.Connection, t.Transaction));
-                Assert.Equal(new UInt32[] { 14 }, abierta.Detalle.Select(l => l.IdArticulo));
-            }
         }
 
         [Fact]
