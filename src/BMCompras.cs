@@ -299,8 +299,8 @@ namespace Evlatia.DataLibrary
                 // the order totals equal the sum of the rounded lines. Example: 3 × 10.333 at 0.16
                 // gives a tax of 4.96 and an amount of 35.96. Cancelled lines are left out of the
                 // totals.
-                detalle.Impuesto = Math.Round((Decimal)detalle.Cantidad * detalle.Unitario * orden.PorcentajeImpuesto, 2);
-                detalle.Importe = Math.Round(((Decimal)detalle.Cantidad * detalle.Unitario) + detalle.Impuesto, 2);
+                detalle.Impuesto = Math.Round(detalle.Cantidad * detalle.Unitario * orden.PorcentajeImpuesto, 2);
+                detalle.Importe = Math.Round((detalle.Cantidad * detalle.Unitario) + detalle.Impuesto, 2);
 
                 impuestos += detalle.Impuesto;
                 importe += detalle.Importe;
@@ -477,8 +477,8 @@ namespace Evlatia.DataLibrary
 
                 registro.IdOrden = orden.Id;
                 // Unlike GuardarOrden, this line's tax and amount are not rounded.
-                registro.Impuesto = (Decimal)registro.Cantidad * registro.Unitario * orden.PorcentajeImpuesto;
-                registro.Importe = ((Decimal)registro.Cantidad * registro.Unitario) + registro.Impuesto;
+                registro.Impuesto = registro.Cantidad * registro.Unitario * orden.PorcentajeImpuesto;
+                registro.Importe = (registro.Cantidad * registro.Unitario) + registro.Impuesto;
                 registro.ModificadoPor = modificadoPor;
 
                 if (!Data.DAOrdenesCompra.GuardarDetalle(registro, t.Connection, t.Transaction))
@@ -790,8 +790,8 @@ namespace Evlatia.DataLibrary
             {
                 // Purchase lines are not rounded and cancelled lines are not skipped. Every line
                 // counts toward the totals and is saved.
-                detalle.Impuesto = (Decimal)detalle.Cantidad * detalle.Unitario * compra.PorcentajeImpuesto;
-                detalle.Importe = ((Decimal)detalle.Cantidad * detalle.Unitario) + detalle.Impuesto;
+                detalle.Impuesto = detalle.Cantidad * detalle.Unitario * compra.PorcentajeImpuesto;
+                detalle.Importe = (detalle.Cantidad * detalle.Unitario) + detalle.Impuesto;
 
                 impuestos += detalle.Impuesto;
                 importe += detalle.Importe;
@@ -977,8 +977,8 @@ namespace Evlatia.DataLibrary
                     modificadoPor = compra.CreadoPor;
 
                 registro.IdCompra = compra.Id;
-                registro.Impuesto = (Decimal)registro.Cantidad * registro.Unitario * compra.PorcentajeImpuesto;
-                registro.Importe = ((Decimal)registro.Cantidad * registro.Unitario) + registro.Impuesto;
+                registro.Impuesto = registro.Cantidad * registro.Unitario * compra.PorcentajeImpuesto;
+                registro.Importe = (registro.Cantidad * registro.Unitario) + registro.Impuesto;
                 registro.ModificadoPor = modificadoPor;
 
                 if (!Data.DACompras.GuardarDetalle(registro, t.Connection, t.Transaction))
@@ -1495,7 +1495,6 @@ namespace Evlatia.DataLibrary
                     // The cheque Folio holds the credit note's Serie followed by its Folio.
                     // Without a credit note it holds the fixed text "Nc pendiente".
                     var numfactura = "";
-                    numfactura = "";
                     if (notaCredito != null)
                     {
                         numfactura = notaCredito.Serie + notaCredito.Folio;
@@ -1704,9 +1703,9 @@ namespace Evlatia.DataLibrary
                     PagoProveedor incompleto = null;
                     // restante carries across purchases in the order of the compras array, so
                     // earlier purchases in the array are paid first.
-                    PagosProveedor pagorveedores = Data.DACompras.ObtenerPagosProveedorPorCompra(compra.Id, StatusPagoProveedor.Autorizado, conn);
+                    PagosProveedor pagos = Data.DACompras.ObtenerPagosProveedorPorCompra(compra.Id, StatusPagoProveedor.Autorizado, conn);
 
-                    foreach (PagoProveedor pagooro in pagorveedores)
+                    foreach (PagoProveedor pago in pagos)
                     {
                         // Stops once less than 0.01 remains, so a leftover fraction of a cent is
                         // left unallocated and does not create a new payment.
@@ -1717,11 +1716,11 @@ namespace Evlatia.DataLibrary
                         // Only payments that are due (FechaProgramada on or before today) and
                         // still Autorizado get money. Later payments are skipped and do not use up
                         // the importe.
-                        if (pagooro.FechaProgramada > DateTime.Today)
+                        if (pago.FechaProgramada > DateTime.Today)
                         {
                             continue;
                         }
-                        if (pagooro.Status != StatusPagoProveedor.Autorizado)
+                        if (pago.Status != StatusPagoProveedor.Autorizado)
                         {
                             continue;
                         }
@@ -1729,44 +1728,44 @@ namespace Evlatia.DataLibrary
                         // Partial cover: the payment is reduced to what remains and the rest
                         // becomes a new pending payment. Example: with 70 remaining on a payment
                         // of 100, 70 is applied and a new payment of 30 is saved.
-                        if (restante < pagooro.Importe)
+                        if (restante < pago.Importe)
                         {
                             incompleto = new PagoProveedor()
                             {
                                 Id = 0,//nuevo pago
-                                IdCompra = pagooro.IdCompra,
-                                Vencimiento = pagooro.FechaProgramada,
-                                FechaProgramada = pagooro.FechaProgramada,
+                                IdCompra = pago.IdCompra,
+                                Vencimiento = pago.FechaProgramada,
+                                FechaProgramada = pago.FechaProgramada,
                                 IdMetodoPago = idMetodo,
-                                Importe = pagooro.Importe - restante,  //(Importe pendiente)
-                                Tipo = pagooro.Tipo,
-                                Status = pagooro.Status,
+                                Importe = pago.Importe - restante,  //(Importe pendiente)
+                                Tipo = pago.Tipo,
+                                Status = pago.Status,
                                 ModificadoPor = modificadoPor
                             };
-                            pagooro.Importe = restante;
+                            pago.Importe = restante;
                         }
 
-                        PagoProveedor incompletoExito = Data.DACompras.AplicarPagoProveedor(
-                            pagooro.Id,
+                        PagoProveedor aplicado = Data.DACompras.AplicarPagoProveedor(
+                            pago.Id,
                             idMetodo,
-                            pagooro.Importe,
+                            pago.Importe,
                             modificadoPor,
-                            pagooro.IdReferencia,
+                            pago.IdReferencia,
                             cheque != null ? cheque.Fecha : DateTime.Now,
                             conn,
                             trans);
 
                         // A null result returns false before Commit, so the whole batch across all
                         // purchases is rolled back.
-                        if (incompletoExito == null)
+                        if (aplicado == null)
                             return false;
 
                         // Verificar estatus primero.
-                        if (incompletoExito.Status != StatusPagoProveedor.Pagado)
+                        if (aplicado.Status != StatusPagoProveedor.Pagado)
                             throw new Zeion.Exceptions.ZeionException(
                                 String.Format(
                                     "El pago {0} de la compra {1} no pudo ser aplicado en el sistema.",
-                                    pagooro.Id,
+                                    pago.Id,
                                     compra.Id));
 
                         if (cheque != null)
@@ -1774,7 +1773,7 @@ namespace Evlatia.DataLibrary
                             if (cheque.IdBanco < 1 || String.IsNullOrWhiteSpace(cheque.Folio))
                                 throw new Zeion.Exceptions.ZeionException("Información complementaria de cheque incompleta.");
 
-                            cheque.IdPago = pagooro.Id;
+                            cheque.IdPago = pago.Id;
                             cheque.ModificadoPor = modificadoPor;
                             // The same cheque object is reused for each payment. Resetting Id to 0
                             // makes each save create a new cheque row instead of overwriting the
@@ -1795,7 +1794,7 @@ namespace Evlatia.DataLibrary
 
                         // Runs after the payment was possibly cut to restante, so restante reaches
                         // 0 after a split and the next pass breaks out of the loop.
-                        restante -= pagooro.Importe;
+                        restante -= pago.Importe;
                     }
                 }
                 t.Commit();
@@ -1838,15 +1837,11 @@ namespace Evlatia.DataLibrary
 
         public static ChequeProveedorPresentt ObtenerChequeProveedorPorIdPago(DateTime fecha, string cuenta, string folio, StatusPagoProveedor statusPago = StatusPagoProveedor.Autorizado)
         {
-            ChequeProveedorPresentt resultado = Data.DACompras.ObtenerChequeProveedorPorIdPago(fecha, cuenta, folio,statusPago);
-
-            return resultado;
+            return Data.DACompras.ObtenerChequeProveedorPorIdPago(fecha, cuenta, folio,statusPago);
         }
         public static ChequeProveedorPresentt ObtenerChequeProveedorPorIdPagoprov(DateTime FechaIni,DateTime FechaFin, string cuenta, string folio, StatusPagoProveedor statusPago = StatusPagoProveedor.Autorizado)
         {
-            ChequeProveedorPresentt resultado = Data.DACompras.ObtenerChequeProveedorPorIdPagoprov(FechaIni,FechaFin, cuenta, folio, statusPago);
-
-            return resultado;
+            return Data.DACompras.ObtenerChequeProveedorPorIdPagoprov(FechaIni,FechaFin, cuenta, folio, statusPago);
         }
 
         /// <summary>
