@@ -366,16 +366,13 @@ namespace Evlatia.DataLibrary
             {
                 // The caller's conexion and transaccion parameters are not used. The wrapper opens
                 // its own connection from Globales.ConnectionString.
-                DbConnection connn = trans.Connection;
-                DbTransaction traaans = trans.Transaction;
-
                 // Every request is paired with every comprobante. Example: 2 requests and 3
                 // comprobantes make 6 assignment calls, all committed together.
-                foreach (uint solicitudes in IdSolicitud)
+                foreach (uint solicitud in IdSolicitud)
                 {
-                    foreach (uint comprobanteses in IdCcomprobantess)
+                    foreach (uint comprobante in IdCcomprobantess)
                     {
-                        SolicitudesNotasCreditokeep registro = DAComprobanteProveedor.AsignarComprobanteSolicitudDOS(comprobanteses, solicitudes, connn, null);
+                        DAComprobanteProveedor.AsignarComprobanteSolicitudDOS(comprobante, solicitud, trans.Connection, null);
                     }
                 }
                 // Confirmar transacción.
@@ -399,14 +396,11 @@ namespace Evlatia.DataLibrary
             // Abrir transacción de actualización.
             using (TransactionWrapper trans = new TransactionWrapper(Globales.ConnectionString))
             {
-                DbConnection connn = trans.Connection;
-                DbTransaction traaans = trans.Transaction;
-
                 // One call per id, with a single commit at the end. The return value is always
                 // null whatever the calls return.
-                foreach (uint solicitudes in id)
+                foreach (uint solicitud in id)
                 {
-                    SolicitudesNotasCreditokeep registro = DAComprobanteProveedor.DesaplicarPagosChequess(solicitudes, connn, null);
+                    DAComprobanteProveedor.DesaplicarPagosChequess(solicitud, trans.Connection, null);
                 }
                 // Confirmar transacción.
                 trans.Commit();
@@ -476,8 +470,7 @@ namespace Evlatia.DataLibrary
              DateTime Fechainicial, DateTime Fechafinal, 
           TipoComprobanteProveedor tipo)
         {
-            ComprobantesProveedorC DAComprobanteProveedorc1 = DAComprobanteProveedor.ComprobantesProveedorObtenerportipoyfecha(Fechainicial, Fechafinal, tipo);
-            return DAComprobanteProveedorc1;
+            return DAComprobanteProveedor.ComprobantesProveedorObtenerportipoyfecha(Fechainicial, Fechafinal, tipo);
         }
 
 
@@ -524,14 +517,9 @@ namespace Evlatia.DataLibrary
             // Abrir transacción de actualización.
             using (TransactionWrapper trans = new TransactionWrapper(Globales.ConnectionString))
             {
-                DbConnection connn = trans.Connection;
-                DbTransaction traaans = trans.Transaction;
-                // valornuevo is reset on every pass, so the starting value here never reaches the
-                // data call.
-                decimal valornuevo = montoaenviardecfdi;
-                foreach (uint solicitudes in IdSolicitud)
+                foreach (uint solicitud in IdSolicitud)
                 {
-                    foreach (uint comprobanteses in IdCcomprobantess)
+                    foreach (uint comprobante in IdCcomprobantess)
                     {
 
                         // Only the comprobante whose id equals cfdiultimoIDIDIDint receives
@@ -539,17 +527,13 @@ namespace Evlatia.DataLibrary
                         // montoasolventar is the same for all. Example: comprobantes {10, 11, 12}
                         // with cfdiultimoIDIDIDint = 12. Comprobante 12 gets montoaenviardecfdi,
                         // while 10 and 11 get montodeotrosidscfdi, once per request.
-                        if (cfdiultimoIDIDIDint == comprobanteses)
+                        if (cfdiultimoIDIDIDint == comprobante)
                         {
-                            valornuevo = montoaenviardecfdi;
-                            SolicitudesNotasCreditokeep registro = DAComprobanteProveedor.AsignarComprobanteSolicitudDOS(comprobanteses, solicitudes, valornuevo, montoasolventar, connn, null);
+                            DAComprobanteProveedor.AsignarComprobanteSolicitudDOS(comprobante, solicitud, montoaenviardecfdi, montoasolventar, trans.Connection, null);
                         }
-                        else if (cfdiultimoIDIDIDint != comprobanteses)
+                        else
                         {
-                            // This branch is simply the complement of the one above, so each pair
-                            // makes exactly one call.
-                            valornuevo = montodeotrosidscfdi;
-                            SolicitudesNotasCreditokeep registro = DAComprobanteProveedor.AsignarComprobanteSolicitudDOS(comprobanteses, solicitudes, valornuevo, montoasolventar, connn, null); 
+                            DAComprobanteProveedor.AsignarComprobanteSolicitudDOS(comprobante, solicitud, montodeotrosidscfdi, montoasolventar, trans.Connection, null);
                         }
                         
                     }
@@ -824,7 +808,7 @@ namespace Evlatia.DataLibrary
                     // A price already saved on this request within 0.01 of the new one needs no
                     // new permission. Example: last cost 10.00, stored detail 10.495 and new price
                     // 10.50 give a difference of 0.005, so no check is made.
-                    if (detalle != null && Math.Abs((detalle.Unitario) - unitarioNuevo) <= (decimal)0.01)
+                    if (detalle != null && Math.Abs(detalle.Unitario - unitarioNuevo) <= 0.01m)
                     {
                         verificacion = false;
                     }
@@ -929,22 +913,17 @@ namespace Evlatia.DataLibrary
             // Abrir transacción de actualización.
             using (TransactionWrapper trans = new TransactionWrapper(Globales.ConnectionString))
             {
-                DbConnection connn = trans.Connection;
-                DbTransaction traaans = trans.Transaction;
-
-                foreach (uint solicitudes in id)
+                foreach (uint solicitud in id)
                 {
                     // Status "1" maps to Procesamiento and "2" to Aplicada. Any other value skips
                     // every id, yet the empty transaction is still committed.
                     if (status == "1")
                     {
-                        SolicitudNCStatus estatus = (SolicitudNCStatus)SolicitudNCStatus.Procesamiento;
-                        SolicitudesNotasCreditokeep registro = DAComprobanteProveedor.BajaCfdiDeSolicitud(solicitudes, estatus, saldoenviarcfdi, llenarId, connn, null);
+                        DAComprobanteProveedor.BajaCfdiDeSolicitud(solicitud, SolicitudNCStatus.Procesamiento, saldoenviarcfdi, llenarId, trans.Connection, null);
                     }
                     else if (status == "2")
                     {
-                        SolicitudNCStatus estatus = (SolicitudNCStatus)SolicitudNCStatus.Aplicada;
-                       SolicitudesNotasCreditokeep registro = DAComprobanteProveedor.BajaCfdiDeSolicitud(solicitudes, estatus, saldoenviarcfdi, llenarId, connn, null);
+                        DAComprobanteProveedor.BajaCfdiDeSolicitud(solicitud, SolicitudNCStatus.Aplicada, saldoenviarcfdi, llenarId, trans.Connection, null);
                     }
                 }
                 // Confirmar transacción.
@@ -970,24 +949,19 @@ namespace Evlatia.DataLibrary
             // Abrir transacción de actualización.
             using (TransactionWrapper trans = new TransactionWrapper(Globales.ConnectionString))
             {
-                DbConnection connn = trans.Connection;
-                DbTransaction traaans = trans.Transaction;
-
-                foreach (uint solicitudes in id)
+                foreach (uint solicitud in id)
                 {
-                    foreach (uint comprobanteses in idcomprobante)
+                    foreach (uint comprobante in idcomprobante)
                     {
                         // Only the comprobante equal to idcfdicomprar receives saldooperacion; the
                         // rest receive saldodecerocfdi. Every pair is marked Aplicada.
-                        if (idcfdicomprar == comprobanteses)
+                        if (idcfdicomprar == comprobante)
                         {
-                            SolicitudNCStatus estatus = (SolicitudNCStatus)SolicitudNCStatus.Aplicada;
-                            SolicitudesNotasCreditokeep registro = DAComprobanteProveedor.BajaCfdiDeSolicitudnormalbaja(solicitudes, comprobanteses, saldooperacion, estatus, connn, null);
+                            DAComprobanteProveedor.BajaCfdiDeSolicitudnormalbaja(solicitud, comprobante, saldooperacion, SolicitudNCStatus.Aplicada, trans.Connection, null);
                         }
-                        else  if (idcfdicomprar != comprobanteses)
+                        else
                         {
-                            SolicitudNCStatus estatus = (SolicitudNCStatus)SolicitudNCStatus.Aplicada;
-                            SolicitudesNotasCreditokeep registro = DAComprobanteProveedor.BajaCfdiDeSolicitudnormalbaja(solicitudes, comprobanteses, saldodecerocfdi, estatus, connn, null);
+                            DAComprobanteProveedor.BajaCfdiDeSolicitudnormalbaja(solicitud, comprobante, saldodecerocfdi, SolicitudNCStatus.Aplicada, trans.Connection, null);
                         }
                        
                     }
@@ -1007,22 +981,17 @@ namespace Evlatia.DataLibrary
             // Abrir transacción de actualización.
             using (TransactionWrapper trans = new TransactionWrapper(Globales.ConnectionString))
             {
-                DbConnection connn = trans.Connection;
-                DbTransaction traaans = trans.Transaction;
-
-                foreach (uint solicitudes in id)
+                foreach (uint solicitud in id)
                 {
                     // This follows the same "1"/"2" mapping as BajaCfdiDeSolicitud. Other values
                     // write nothing.
                     if (status == "1")
                     {
-                        SolicitudNCStatus estatus = (SolicitudNCStatus)SolicitudNCStatus.Procesamiento;
-                        SolicitudesNotasCreditokeep registro = DAComprobanteProveedor.BajaCfdiDeSolicitudDESUNIRFACTURAS(solicitudes, estatus, saldoenviarcfdi, llenarId, connn, null);
+                        DAComprobanteProveedor.BajaCfdiDeSolicitudDESUNIRFACTURAS(solicitud, SolicitudNCStatus.Procesamiento, saldoenviarcfdi, llenarId, trans.Connection, null);
                     }
                     else if (status == "2")
                     {
-                        SolicitudNCStatus estatus = (SolicitudNCStatus)SolicitudNCStatus.Aplicada;
-                        SolicitudesNotasCreditokeep registro = DAComprobanteProveedor.BajaCfdiDeSolicitudDESUNIRFACTURAS(solicitudes, estatus, saldoenviarcfdi, llenarId, connn, null);
+                        DAComprobanteProveedor.BajaCfdiDeSolicitudDESUNIRFACTURAS(solicitud, SolicitudNCStatus.Aplicada, saldoenviarcfdi, llenarId, trans.Connection, null);
                     }
                 }
                 // Confirmar transacción.
@@ -1048,24 +1017,19 @@ namespace Evlatia.DataLibrary
             // Abrir transacción de actualización.
             using (TransactionWrapper trans = new TransactionWrapper(Globales.ConnectionString))
             {
-                DbConnection connn = trans.Connection;
-                DbTransaction traaans = trans.Transaction;
-
-                foreach (uint solicitudes in id)
+                foreach (uint solicitud in id)
                 {
-                    foreach (uint comprobanteses in idcomprobante)
+                    foreach (uint comprobante in idcomprobante)
                     {
                         // The amount rule is the same as in BajaCfdiDeSolicitudnormal. Only the
                         // matching comprobante gets saldooperacion.
-                        if (idcfdicomprar == comprobanteses)
+                        if (idcfdicomprar == comprobante)
                         {
-                            SolicitudNCStatus estatus = (SolicitudNCStatus)SolicitudNCStatus.Aplicada;
-                            SolicitudesNotasCreditokeep registro = DAComprobanteProveedor.BajaCfdiDeSolicitudnormalbajaDESUNIRFACTURAS(solicitudes, comprobanteses, saldooperacion, estatus, connn, null);
+                            DAComprobanteProveedor.BajaCfdiDeSolicitudnormalbajaDESUNIRFACTURAS(solicitud, comprobante, saldooperacion, SolicitudNCStatus.Aplicada, trans.Connection, null);
                         }
-                        else if (idcfdicomprar != comprobanteses)
+                        else
                         {
-                            SolicitudNCStatus estatus = (SolicitudNCStatus)SolicitudNCStatus.Aplicada;
-                            SolicitudesNotasCreditokeep registro = DAComprobanteProveedor.BajaCfdiDeSolicitudnormalbajaDESUNIRFACTURAS(solicitudes, comprobanteses, saldodecerocfdi, estatus, connn, null);
+                            DAComprobanteProveedor.BajaCfdiDeSolicitudnormalbajaDESUNIRFACTURAS(solicitud, comprobante, saldodecerocfdi, SolicitudNCStatus.Aplicada, trans.Connection, null);
                         }
 
                     }

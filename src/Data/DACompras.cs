@@ -1030,7 +1030,7 @@ namespace Evlatia.DataLibrary.Data
             c["P_IdMetodoPago"] = registro.IdMetodoPago;
             c["P_Importe"] = registro.Importe;
             c["P_IdUsuario"] = registro.ModificadoPor;
-            c["P_IdReferencia"] = (uint)(notaCredito != null ? notaCredito.Id : 0);
+            c["P_IdReferencia"] = notaCredito != null ? notaCredito.Id : 0;
 
             bool result = false;
 

@@ -145,8 +145,6 @@ namespace Evlatia.DataLibrary.Data
         {
             // Returns only the first comprobante of the purchase. ObtenerComprobantesPorCompra
             // runs the same command and returns every row.
-            ComprobanteProveedor registro = null;
-
             Command command = CommandsHelper.GetCommand("ComprobantesProveedor.ObtenerPorCompra");
             command["P_IdCompra"] = idCompra;
 
@@ -155,7 +153,7 @@ namespace Evlatia.DataLibrary.Data
                 if (dr.Read())
                     return new ComprobanteProveedor(dr);
 
-            return registro;
+            return null;
         }
 
         /// <summary>
@@ -182,8 +180,6 @@ namespace Evlatia.DataLibrary.Data
         /// <returns>Retorna <see cref="ComprobanteProveedor"/></returns>
         public static ComprobanteProveedor ObtenerComprobantePorSolicitud(uint idSolicitud, DbConnection conexion = null)
         {
-            ComprobanteProveedor registro = null;
-
             Command command = CommandsHelper.GetCommand("ComprobantesProveedor.ObtenerPorSolicitud");
             command["P_IdSolicitud"] = idSolicitud;
 
@@ -194,7 +190,7 @@ namespace Evlatia.DataLibrary.Data
                 if (dr.Read())
                     return new ComprobanteProveedor(dr);
 
-            return registro;
+            return null;
         }
 
         /// <summary>
