@@ -366,6 +366,7 @@ namespace Evlatia.DataLibrary
             {
                 // The caller's conexion and transaccion parameters are not used. The wrapper opens
                 // its own connection from Globales.ConnectionString.
+
                 // Every request is paired with every comprobante. Example: 2 requests and 3
                 // comprobantes make 6 assignment calls, all committed together.
                 foreach (uint solicitud in IdSolicitud)
